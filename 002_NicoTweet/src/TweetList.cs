@@ -893,7 +893,7 @@ namespace NicoTweet
 
             // Both kinds of direct-message tab get the DM context menu; every other tab type gets
             // the tweet menu.
-            if (type.Type == TabTypes.個人のダイレクトメッセージ || type.Type == TabTypes.送信したダイレクトメッセージ)
+            if (type.Type == TabTypes.DirectMessage || type.Type == TabTypes.SentDirectMessage)
             {
                 clone2.TimeLine.ContextMenuStrip = clone2.DirectMessageMenu;
             }
@@ -1180,7 +1180,7 @@ namespace NicoTweet
             else
             {
                 ホームタイムラインToolStripMenuItem.Checked = true;
-                var homeTab = new TweetTabType(TabTypes.ホームタイムライン);
+                var homeTab = new TweetTabType(TabTypes.HomeTimeLine);
                 homeTab.Token = accessToken;
                 TweetTabAdd("ホームタイムライン", homeTab);
             }
@@ -1205,7 +1205,7 @@ namespace NicoTweet
             else
             {
                 メッセージToolStripMenuItem.Checked = true;
-                var mentionTab = new TweetTabType(TabTypes.個人のメンション);
+                var mentionTab = new TweetTabType(TabTypes.Mention);
                 mentionTab.Token = accessToken;
                 TweetTabAdd("@メッセージ", mentionTab);
             }
@@ -1230,7 +1230,7 @@ namespace NicoTweet
             else
             {
                 ダイレクトメッセージToolStripMenuItem.Checked = true;
-                var homeTab = new TweetTabType(TabTypes.個人のダイレクトメッセージ);
+                var homeTab = new TweetTabType(TabTypes.DirectMessage);
                 homeTab.Token = accessToken;
                 TweetTabAdd("受信したダイレクトメッセージ", homeTab);
             }
@@ -1256,7 +1256,7 @@ namespace NicoTweet
             else
             {
                 お気に入りToolStripMenuItem.Checked = true;
-                var homeTab = new TweetTabType(TabTypes.お気に入り);
+                var homeTab = new TweetTabType(TabTypes.Favorite);
                 homeTab.Token = accessToken;
                 TweetTabAdd("お気に入り", homeTab);
             }
@@ -1435,7 +1435,7 @@ namespace NicoTweet
 
             if (listId != -1)
             {
-                var UserList = new TweetTabType(TabTypes.リストタイムライン);
+                var UserList = new TweetTabType(TabTypes.UserList);
                 UserList.Token = accessToken;
                 // Option carries the list ID as a long in slot 0 and the account's screen name in
                 // slot 1.
@@ -1450,6 +1450,7 @@ namespace NicoTweet
         {
             // あなたが購読しているリスト情報の取得
             TwitterResponse<TwitterListCollection> list = TwitterList.GetMemberships(accessToken, GetUserName());
+            foreach (TwitterList var in TwitterList.GetSubscriptions(accessToken, GetUserName()).ResponseObject) list.ResponseObject.Add(var);
             string listId = "";
             // "news / someone" splits into ["news", "someone"]. Only the list part is compared, so
             // two memberships with the same list name from different owners resolve to the first
@@ -1469,7 +1470,7 @@ namespace NicoTweet
             // long in UserListAdd, and the owner comes from the split label.
             if (listId != "")
             {
-                var UserList = new TweetTabType(TabTypes.他ユーザーのリスト);
+                var UserList = new TweetTabType(TabTypes.FollowingToMeList);
                 UserList.Token = accessToken;
                 UserList.Option = new object[2];
                 ((object[]) UserList.Option)[0] = listId;
@@ -1503,21 +1504,21 @@ namespace NicoTweet
         {
             // These three retweet views are not toggles: each click adds another tab, even when
             // one with the same name already exists.
-            var myRTerTab = new TweetTabType(TabTypes.自分のリツイートしたツイート);
+            var myRTerTab = new TweetTabType(TabTypes.RetweetedByMe);
             myRTerTab.Token = accessToken;
             TweetTabAdd("あなたのリツイート", myRTerTab);
         }
 
         private void リツイートされたあなたのツイートToolStripMenuItemClick(object sender, EventArgs e)
         {
-            var myRTedTab = new TweetTabType(TabTypes.リツイートされた自分のツイート);
+            var myRTedTab = new TweetTabType(TabTypes.RetweetedOfMe);
             myRTedTab.Token = accessToken;
             TweetTabAdd("リツイートされたあなたのツイート", myRTedTab);
         }
 
         private void みんなのリツイートToolStripMenuItemClick(object sender, EventArgs e)
         {
-            var justRTTab = new TweetTabType(TabTypes.公式リツイート);
+            var justRTTab = new TweetTabType(TabTypes.RetweetedToMe);
             justRTTab.Token = accessToken;
             TweetTabAdd("みんなのリツイート", justRTTab);
         }
@@ -1624,7 +1625,7 @@ namespace NicoTweet
             else
             {
                 送信したダイレクトメッセージToolStripMenuItem.Checked = true;
-                var homeTab = new TweetTabType(TabTypes.送信したダイレクトメッセージ);
+                var homeTab = new TweetTabType(TabTypes.SentDirectMessage);
                 homeTab.Token = accessToken;
                 TweetTabAdd("送信したダイレクトメッセージ", homeTab);
             }
@@ -1685,15 +1686,15 @@ namespace NicoTweet
             // the designer marks as checked, so those toggles start in step with the tabs. The
             // list menus are filled afterwards, and the first tab is selected again because each
             // TweetTabAdd selects the tab it just added.
-            var homeTab = new TweetTabType(TabTypes.ホームタイムライン);
+            var homeTab = new TweetTabType(TabTypes.HomeTimeLine);
             homeTab.Token = accessToken;
             TweetTabAdd("ホームタイムライン", homeTab);
 
-            var mentionTab = new TweetTabType(TabTypes.個人のメンション);
+            var mentionTab = new TweetTabType(TabTypes.Mention);
             mentionTab.Token = accessToken;
             TweetTabAdd("@メッセージ", mentionTab);
 
-            var dmTab = new TweetTabType(TabTypes.個人のダイレクトメッセージ);
+            var dmTab = new TweetTabType(TabTypes.DirectMessage);
             dmTab.Token = accessToken;
             TweetTabAdd("受信したダイレクトメッセージ", dmTab);
 
@@ -1788,7 +1789,7 @@ namespace NicoTweet
         {
             // Option holds the ID text and the screen name. The screen name also builds the tab
             // title, so an empty name from a failed lookup leaves only the suffix as the title.
-            var followingUserTab = new UserListTabType(TabTypes.フォローしているユーザー);
+            var followingUserTab = new UserListTabType(TabTypes.Follows);
             followingUserTab.Token = accessToken;
             followingUserTab.Option = new object[2];
             ((object[]) followingUserTab.Option)[0] = UserID;
@@ -1800,7 +1801,7 @@ namespace NicoTweet
         {
             // Same layout as the following tab, with the followers type and a different title
             // suffix.
-            var followedUserTab = new UserListTabType(TabTypes.フォローしてくれているユーザー);
+            var followedUserTab = new UserListTabType(TabTypes.Followers);
             followedUserTab.Token = accessToken;
             followedUserTab.Option = new object[2];
             ((object[]) followedUserTab.Option)[0] = UserID;
@@ -1867,7 +1868,7 @@ namespace NicoTweet
             var seacher = new TweetSearcher();
             if (seacher.ShowDialog() == DialogResult.OK)
             {
-                var searchTab = new TweetTabType(TabTypes.検索タブ);
+                var searchTab = new TweetTabType(TabTypes.TweetSearch);
                 searchTab.Token = accessToken;
                 searchTab.Option = new object[1];
                 ((object[]) searchTab.Option)[0] = seacher.SearchQuery;
@@ -1942,7 +1943,7 @@ namespace NicoTweet
         {
             // Only files directly in %TEMP%\NicoTweet\ are deleted; subfolders and the folder
             // itself are left.
-            var tmpPath = Environment.GetEnvironmentVariable("TEMP") + "\\NicoTweet\\";
+            var tmpPath = Path.Combine(Environment.GetEnvironmentVariable("TEMP"), "NicoTweet") + Path.DirectorySeparatorChar;
             if (Directory.Exists(tmpPath))
             {
                 foreach (var fileName in Directory.GetFiles(tmpPath))
@@ -2030,7 +2031,7 @@ namespace NicoTweet
             var seacher = new TweetSearcher();
             if (seacher.ShowDialog() == DialogResult.OK)
             {
-                var searchTab = new TweetTabType(TabTypes.検索タブ);
+                var searchTab = new TweetTabType(TabTypes.TweetSearch);
                 searchTab.Token = accessToken;
                 searchTab.Option = new object[1];
                 ((object[])searchTab.Option)[0] = seacher.SearchQuery;

@@ -145,6 +145,7 @@ namespace TweetData
         {
             // The cursor has to be set before GetLists so that the fetch continues from it.
             this.CoreObject.ListCollect.ResponseObject.NextCursor = this.NextCursor;
+            this.CoreObject.Next_Cursor = this.NextCursor;
             this.Lists.SelectedItems.Clear();
             try
             {

@@ -356,7 +356,7 @@ namespace TweetData {
             if (status == null) return;
 
             TweetDetails Td = new TweetDetails(this.status, parentForm.accessToken,
-                (TweetList)this.parentForm.ParentForm);
+                this.parentForm.parentForm);
             Td.Show();
         }
 
@@ -365,7 +365,7 @@ namespace TweetData {
             if (status == null) return;
 
             UserInfo ud = new UserInfo(this.status.User, this.parentForm.accessToken,
-                (TweetList)this.parentForm.ParentForm);
+                this.parentForm.parentForm);
             ud.Show();
         }
     }

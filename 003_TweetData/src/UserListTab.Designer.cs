@@ -71,6 +71,7 @@ namespace TweetData
 			// 
 			this.Users.Activation = System.Windows.Forms.ItemActivation.OneClick;
 			this.Users.AllowColumnReorder = true;
+			this.Users.CheckBoxes = true;
 			this.Users.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));

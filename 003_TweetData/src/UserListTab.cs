@@ -92,6 +92,7 @@ namespace TweetData
 			//リスト項目に追加
             	ListViewItem item = new ListViewItem(View);
             	item.ImageKey=path;
+            	item.Checked = GetFollowState(user);
             	//新規だった場合
             	if (CoreObject.Next_Cursor == -1)
             	{
@@ -118,9 +119,9 @@ namespace TweetData
             //フォローユーザーのリストで表示しているのが自分かどうか
             if (this.CoreObject.tabType == TabTypes.Follows)
             {
-                if (relationship.Target.IsFollowing != null)
+                if (relationship.Target.IsFollowedBy != null)
                 {
-                    return (relationship.Target.IsFollowing.Value) ? true : false;
+                    return (relationship.Target.IsFollowedBy.Value) ? true : false;
                 }
                 else
                 {

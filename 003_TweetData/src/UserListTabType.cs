@@ -253,7 +253,7 @@ namespace TweetData
         {
             try
             {
-                UserCollect = TwitterList.GetMembers(Token, this.Option[1].ToString(), this.Option[0].ToString());
+                UserCollect = TwitterList.GetSubscribers(Token, this.Option[1].ToString(), this.Option[0].ToString());
             }
             catch (Exception ex)
             {

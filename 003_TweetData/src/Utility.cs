@@ -32,7 +32,7 @@ namespace TweetData {
         /// <param name="logFile">保存するファイルのパス</param>
         /// <param name="Msg">ログメッセージ</param>
         public static void PrintLog(string logFile, string Msg) {
-            
+            CommonFunc.Printlog(logFile, Msg);
         }
 
 
@@ -210,7 +210,7 @@ namespace TweetData {
                 PrintLog("log.log", e.Message);
             }
 
-            string path = System.Environment.GetEnvironmentVariable("TEMP") + "\\NicoTweet\\";
+            string path = Path.Combine(System.Environment.GetEnvironmentVariable("TEMP"), "NicoTweet") + Path.DirectorySeparatorChar;
 
             if (!Directory.Exists(path)) {
                 Directory.CreateDirectory(path);

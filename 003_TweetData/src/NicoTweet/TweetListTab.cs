@@ -589,16 +589,7 @@ namespace NicoTweet
 		
 		public TwitterStatus GetTweetStatus(string id)
 		{
-			TwitterStatus status = new TwitterStatus();
-			TimelineOptions op = new TimelineOptions();
-			op.SinceStatusId = decimal.Parse(id);
-			TwitterResponse<TwitterStatusCollection> res;
-			res = TwitterTimeline.FriendTimeline(this.CoreObject.Token,op);
-			foreach (TwitterStatus ts in res.ResponseObject) {
-				status = ts;
-				break;
-			}
-			return status;
+			return TwitterStatus.Show(this.CoreObject.Token,decimal.Parse(id)).ResponseObject;
 		}
 		
 		void ReTweetClick(object sender, EventArgs e)
@@ -755,7 +746,7 @@ namespace NicoTweet
 		
 		void TabCloseClick(object sender, EventArgs e)
 		{
-			if(this.CoreObject.Type == TabTypes.Home)
+			if(this.CoreObject.Type == TabTypes.HomeTimeLine)
 			{
 				((TweetList)this.ParentForm).ホームタイムラインToolStripMenuItem.Checked = false;
 				((TweetList)this.ParentForm).tabControl1.TabPages.Remove((TabPage)this.Parent);
@@ -844,7 +835,7 @@ namespace NicoTweet
 			{
 				return;
 			}
-			string userName = "@" + this.TimeLine.SelectedItems[0].SubItems[1].Text.Split(new char[]{'/'})[1];           
+			string userName = this.TimeLine.SelectedItems[0].SubItems[1].Text.Split(new char[]{'/'})[1];           
 			TwitterUser ur = Twitterizer.TwitterUser.Show(userName).ResponseObject;
 			UserInfo ui = new UserInfo(ur,((TweetList)this.ParentForm).accessToken,((TweetList)this.ParentForm));
 			ui.ShowDialog();

@@ -1,0 +1,18 @@
+// SKELETON: placeholder so the build compiles; replace with the real class.
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using TweetData;
+using Twitterizer;
+
+namespace NicoTweet
+{
+    public class ReplyBox : Form
+    {
+        public string text;
+
+        public ReplyBox(string text, string iconPath, string originalText)
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// SKELETON: placeholder so the build compiles; replace with the real class.
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using TweetData;
+using Twitterizer;
+
+namespace NicoTweet
+{
+    public class TweetDetails : Form
+    {
+        public TweetDetails(TwitterStatus status, OAuthTokens token, TweetList owner)
+        {
+        }
+    }
+}

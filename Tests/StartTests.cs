@@ -1,0 +1,18 @@
+using System.Linq;
+using Xunit;
+
+namespace Tests
+{
+    public class StartTests : Ui
+    {
+        [Fact]
+        public void StartOpensTheDefaultTabsFilledFromTheStore()
+        {
+            Start();
+            Assert.Equal(new[] { "ホームタイムライン", "@メッセージ", "受信したダイレクトメッセージ" },
+                Main.tabControl1.TabPages.Cast<System.Windows.Forms.TabPage>().Select(p => p.Name));
+            Until(() => Rows(Tab("受信したダイレクトメッセージ")).Length == 3);
+            Assert.Contains(Rows(Tab("@メッセージ")), r => r[2] == "@alice @carol ランチ行きませんか？");
+        }
+    }
+}

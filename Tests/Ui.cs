@@ -1,0 +1,126 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using NicoTweet;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs the program's windows inside the test: a fresh copy of the stand-in's store and fresh
+    /// TEMP / USERPROFILE folders for each test, a message pump, and answers for modal dialogs.
+    /// </summary>
+    public abstract class Ui : IDisposable
+    {
+        protected readonly string Dir = Path.Combine(Path.GetTempPath(), "nt-test-" + Guid.NewGuid().ToString("N"));
+        protected TweetList Main;
+
+        protected Ui()
+        {
+            Directory.CreateDirectory(Dir);
+            Environment.SetEnvironmentVariable("TWITTERIZER_STORE", Path.Combine(Dir, "store.json"));
+            Environment.SetEnvironmentVariable("TEMP", Path.Combine(Dir, "temp"));
+            Environment.SetEnvironmentVariable("USERPROFILE", Path.Combine(Dir, "home"));
+            Directory.CreateDirectory(Path.Combine(Dir, "temp"));
+            Directory.CreateDirectory(Path.Combine(Dir, "home"));
+        }
+
+        /// <summary>Signs in with a stored token and opens the main window as the program does.</summary>
+        protected TweetList Start(string account = "alice", string userId = "1")
+        {
+            var settings = NicoTweet.Properties.Settings.Default;
+            settings["AccessToken"] = account + "-token";
+            settings["AccessTokenSecret"] = account + "-secret";
+            settings["UserId"] = userId;
+            Main = new TweetList();
+            Main.Show();
+            Until(() => Tab("ホームタイムライン") != null && Rows(Tab("ホームタイムライン")).Length > 0);
+            return Main;
+        }
+
+        /// <summary>Pumps messages until the condition holds; fails after ten seconds.</summary>
+        protected static void Until(Func<bool> condition, int seconds = 10)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < end, "timed out");
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        protected static void Pump(int milliseconds = 300)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>Answers the next modal dialog of type T when it shows.</summary>
+        protected static void OnDialog<T>(Action<T> answer) where T : Form
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form != null)
+                {
+                    timer.Dispose();
+                    answer(form);
+                }
+            };
+            timer.Start();
+        }
+
+        protected static T Open<T>() where T : Form
+        {
+            return Application.OpenForms.OfType<T>().LastOrDefault();
+        }
+
+        protected static string Message()
+        {
+            MessageWindow mw = Open<MessageWindow>();
+            return mw == null ? null : mw.Controls.OfType<Label>().First().Text;
+        }
+
+        protected Control Tab(string name)
+        {
+            TabPage page = Main.tabControl1.TabPages.Cast<TabPage>().FirstOrDefault(p => p.Name == name);
+            return page == null ? null : page.Controls[0];
+        }
+
+        /// <summary>The rows of a tweet, user or list tab, as their cell texts.</summary>
+        protected static string[][] Rows(Control tab)
+        {
+            ListView view = tab.Controls.OfType<ListView>().First();
+            return view.Items.Cast<ListViewItem>().Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text).ToArray()).ToArray();
+        }
+
+        protected static void Click(Control owner, string name)
+        {
+            Button b = (Button)owner.Controls.Find(name, true).First();
+            b.PerformClick();
+        }
+
+        protected static void Menu(ToolStripMenuItem item)
+        {
+            item.PerformClick();
+        }
+
+        public virtual void Dispose()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+            {
+                f.Dispose();
+            }
+            Pump(50);
+        }
+    }
+}

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using NicoTweet;
 using Xunit;
@@ -109,9 +110,15 @@ namespace Tests
             b.PerformClick();
         }
 
-        protected static void Menu(ToolStripMenuItem item)
+        /// <summary>A field of the main window (its private menu items, check box, status label).</summary>
+        protected T Field<T>(string name)
         {
-            item.PerformClick();
+            return (T)typeof(TweetList).GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(Main);
+        }
+
+        protected void Menu(string name)
+        {
+            Field<ToolStripMenuItem>(name).PerformClick();
         }
 
         public virtual void Dispose()

@@ -1,0 +1,236 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using NicoTweet;
+using TweetData;
+using Twitterizer;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The main window's menus that need no window of their own, against the stand-in.</summary>
+    public class MenuTests : Ui
+    {
+        static readonly OAuthTokens Alice = new OAuthTokens { AccessToken = "alice-token", AccessTokenSecret = "alice-secret" };
+        static readonly OAuthTokens Bob = new OAuthTokens { AccessToken = "bob-token", AccessTokenSecret = "bob-secret" };
+
+        string[] Texts(string tab)
+        {
+            Until(() => Tab(tab) != null && Rows(Tab(tab)).Length > 0);
+            return Rows(Tab(tab)).Select(r => r[2]).ToArray();
+        }
+
+        [Fact]
+        public void ViewTogglesCloseAndReopenTheirTabs()
+        {
+            Start();
+            Menu("ホームタイムラインToolStripMenuItem");
+            Assert.Null(Tab("ホームタイムライン"));
+            Assert.False(Main.ホームタイムラインToolStripMenuItem.Checked);
+            Menu("ホームタイムラインToolStripMenuItem");
+            Assert.Contains("@bob じゃあ土曜日に #meetup", Texts("ホームタイムライン"));
+
+            Menu("送信したダイレクトメッセージToolStripMenuItem");
+            Assert.Equal(new[] { "ありがとう！" }, Texts("送信したダイレクトメッセージ"));
+            Menu("お気に入りToolStripMenuItem");
+            Until(() => Tab("お気に入り") != null && Rows(Tab("お気に入り")).Length == 2);
+            Assert.Equal(new[] { "猫の写真を撮りました #cats", "新しいカフェを見つけた #cafe" }, Texts("お気に入り"));
+
+            // A tab's own close button clears its View check too.
+            Click(Tab("お気に入り"), "TabClose");
+            Assert.Null(Tab("お気に入り"));
+            Assert.False(Main.お気に入りToolStripMenuItem.Checked);
+        }
+
+        [Fact]
+        public void RetweetViewsShowTheirRetweets()
+        {
+            Start();
+            Menu("あなたのリツイートToolStripMenuItem");
+            Assert.Equal(new[] { "RT @carol: 猫の写真を撮りました #cats" }, Texts("あなたのリツイート"));
+            Menu("リツイートされたあなたのツイートToolStripMenuItem");
+            Assert.Equal(new[] { "動画を見ながらツイート中" }, Texts("リツイートされたあなたのツイート"));
+            Menu("みんなのリツイートToolStripMenuItem");
+            Until(() => Tab("みんなのリツイート") != null && Rows(Tab("みんなのリツイート")).Length == 2);
+            Assert.Equal(new[] { "RT @alice: 動画を見ながらツイート中", "RT @carol: 新しいカフェを見つけた #cafe" }, Texts("みんなのリツイート"));
+        }
+
+        [Fact]
+        public void FollowersTabFollowsAndUnfollowsByCheckBox()
+        {
+            Start();
+            Menu("フォローされているToolStripMenuItem");
+            Control tab = Tab("aliceをフォローしているユーザー");
+            ListView users = (ListView)tab.Controls.Find("Users", true)[0];
+            Until(() => users.Items.Count == 3);
+            ListViewItem dave = users.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text.StartsWith("dave/"));
+            Assert.False(dave.Checked);
+            Assert.All(users.Items.Cast<ListViewItem>().Where(i => i != dave), i => Assert.True(i.Checked));
+
+            dave.Selected = true;
+            OnDialog<Check>(c => c.DialogResult = DialogResult.Cancel);
+            dave.Checked = true;
+            Assert.False(dave.Checked);
+            Assert.DoesNotContain(TwitterFriendship.Friends(Alice, new FriendsOptions { UserId = 1 }).ResponseObject, u => u.ScreenName == "dave");
+
+            dave.Selected = true;
+            OnDialog<Check>(c => c.DialogResult = DialogResult.OK);
+            dave.Checked = true;
+            Assert.Contains(TwitterFriendship.Friends(Alice, new FriendsOptions { UserId = 1 }).ResponseObject, u => u.ScreenName == "dave");
+            Assert.Equal("dave さんを\r\nフォローしました", Message());
+
+            // The following tab now lists him, checked; unchecking unfollows.
+            Menu("フォローしているToolStripMenuItem");
+            users = (ListView)Tab("aliceがフォローしているユーザー").Controls.Find("Users", true)[0];
+            Until(() => users.Items.Count == 3);
+            dave = users.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text.StartsWith("dave/"));
+            Assert.True(dave.Checked);
+            dave.Selected = true;
+            OnDialog<Check>(c => c.DialogResult = DialogResult.OK);
+            dave.Checked = false;
+            Assert.DoesNotContain(TwitterFriendship.Friends(Alice, new FriendsOptions { UserId = 1 }).ResponseObject, u => u.ScreenName == "dave");
+
+            // 更新 fetches again without doubling the rows.
+            Click(Tab("aliceがフォローしているユーザー"), "UpdateButton");
+            Assert.Equal(3, users.Items.Count);
+            Click(Tab("aliceがフォローしているユーザー"), "TabClose");
+            Assert.Null(Tab("aliceがフォローしているユーザー"));
+        }
+
+        [Fact]
+        public void ListMenusOpenListTimelines()
+        {
+            Start();
+            ToolStripMenuItem lists = Main.リストToolStripMenuItem;
+            Assert.Equal(new[] { "friends", "tech", "news / bob", "cats / carol" }, lists.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+            Assert.Equal(new[] { "news / bob" }, Field<ToolStripMenuItem>("あなたが登録されているリストToolStripMenuItem").DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+
+            lists.DropDownItems[0].PerformClick();
+            Assert.All(Rows(Tab("friends")), r => Assert.True(r[1].StartsWith("bob/") || r[1].StartsWith("carol/")));
+            Assert.Contains("@alice 土曜日なら空いてます", Texts("friends"));
+
+            // A subscribed list of another owner opens too.
+            lists.DropDownItems[3].PerformClick();
+            Assert.Contains("C#でWindowsフォームを書いています #dev", Texts("cats / carol"));
+        }
+
+        [Fact]
+        public void MembershipLabelsSplitIntoListAndOwner()
+        {
+            Start();
+            Main.UserMembershipsListAdd("news / bob");
+            TweetListTab tab = (TweetListTab)Tab("news / bob");
+            Assert.Equal(TabTypes.FollowingToMeList, tab.CoreObject.Type);
+            Assert.Equal(new object[] { "303", "bob" }, tab.CoreObject.Option);
+            Assert.Contains("猫の写真を撮りました #cats", Texts("news / bob"));
+
+            // A label that names no list of the account's opens nothing.
+            Main.UserMembershipsListAdd("nothing / bob");
+            Assert.Null(Tab("nothing / bob"));
+        }
+
+        [Fact]
+        public void MoreLoadsTheNextPageOfATimeline()
+        {
+            for (int i = 0; i < 25; i++)
+            {
+                TwitterStatus.Update(Bob, "paging " + i);
+            }
+            Start();
+            Until(() => Rows(Tab("ホームタイムライン")).Length == 20);
+            Assert.Equal("paging 24", Rows(Tab("ホームタイムライン"))[0][2]);
+            Click(Tab("ホームタイムライン"), "ManyUpdate");
+            Until(() => Rows(Tab("ホームタイムライン")).Length == 25 + 11);
+            Assert.Equal("おはようございます。今日もいい天気", Rows(Tab("ホームタイムライン")).Last()[2]);
+        }
+
+        [Fact]
+        public void MoreFollowsTheCursorOfUserAndListTabs()
+        {
+            TwitterUser.Show("alice");
+            string store = Environment.GetEnvironmentVariable("TWITTERIZER_STORE");
+            var json = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(store));
+            for (int i = 0; i < 25; i++)
+            {
+                json["Users"].Last.AddAfterSelf(Newtonsoft.Json.Linq.JObject.FromObject(new
+                {
+                    Id = 500 + i, ScreenName = "fan" + i, Name = "Fan", Icon = "dave.png", Following = new[] { 1 }, Favorites = new int[0]
+                }));
+                json["Lists"].Last.AddAfterSelf(Newtonsoft.Json.Linq.JObject.FromObject(new
+                {
+                    Id = 600 + i, OwnerId = 2, Name = "l" + i, Slug = "l" + i, Members = new[] { 1 }, Subscribers = new int[0]
+                }));
+            }
+            File.WriteAllText(store, json.ToString());
+            Start();
+
+            Menu("フォローされているToolStripMenuItem");
+            Control users = Tab("aliceをフォローしているユーザー");
+            Until(() => Rows(users).Length == 20);
+            Click(users, "ManyUpdate");
+            Until(() => Rows(users).Length == 28);
+
+            Main.ListTabAdd("lists", new ListTabType(TabTypes.ListCollections) { Token = Main.accessToken, Option = new object[] { "alice" } });
+            Control lists = Tab("lists");
+            Until(() => Rows(lists).Length == 20);
+            Click(lists, "ManyUpdate");
+            Until(() => Rows(lists).Length == 26);
+        }
+
+        [Fact]
+        public void RefreshesTransparencyAndTopMost()
+        {
+            Start();
+            TwitterStatus.Update(Bob, "refresh me");
+            Menu("タイムラインリフレッシュToolStripMenuItem");
+            Assert.Equal("refresh me", Rows(Tab("ホームタイムライン"))[0][2]);
+            Assert.Empty(Main.MainTweetPanel.panel1.Controls);
+
+            Menu("このウィンドウの透明化ToolStripMenuItem");
+            typeof(Form).GetMethod("OnDeactivate", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Main, new object[] { EventArgs.Empty });
+            Assert.Equal(System.Drawing.Color.White, Main.TransparencyKey);
+            typeof(Form).GetMethod("OnActivated", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Main, new object[] { EventArgs.Empty });
+            Assert.Equal(System.Drawing.Color.Gray, Main.TransparencyKey);
+            Assert.Equal(System.Drawing.Color.Snow, Main.BackColor);
+
+            Field<CheckBox>("TopMostCheck").Checked = true;
+            Assert.True(Main.TopMost && Main.MainTweetPanel.TopMost);
+            Field<CheckBox>("TopMostCheck").Checked = false;
+            Assert.False(Main.TopMost);
+            Assert.Matches(@"^API: \d+/350$", Field<ToolStripStatusLabel>("toolStripStatusLabel1").Text);
+        }
+
+        [Fact]
+        public void LogoutClearsTheTokenAndRestartsTheProgram()
+        {
+            Start();
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Dir;
+            try
+            {
+                // No program in this folder: the restart is attempted there and fails.
+                var e = Assert.Throws<Win32Exception>(() => Menu("ログアウトするLToolStripMenuItem"));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+            }
+            Assert.Equal("", NicoTweet.Properties.Settings.Default["AccessToken"]);
+        }
+
+        [Fact]
+        public void ExitWritesBothSettingsFilesAndEmptiesTheIconCache()
+        {
+            Start();
+            string icons = Path.Combine(Dir, "temp", "NicoTweet");
+            Assert.NotEmpty(Directory.GetFiles(icons));
+            Menu("終了XToolStripMenuItem");
+            string settings = Path.Combine(Dir, "home") + "\\Documents\\NicoTweet\\";
+            Assert.NotNull(Utility.LoadFromBinaryFile(settings + "Setting.ini"));
+            Assert.NotNull(Utility.LoadTabSettings(settings + "TabSettings.ini"));
+            Assert.Empty(Directory.GetFiles(icons));
+        }
+    }
+}

@@ -52,6 +52,8 @@ namespace NicoTweet
             // Check
             // 
             this.AcceptButton = this.OKButton;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.CancelButton1;
             this.ClientSize = new System.Drawing.Size(280, 105);
             this.Controls.Add(this.MessageLabel);

@@ -271,7 +271,7 @@ namespace TweetData {
 
         private void TweetLabel_Click(object sender, EventArgs e) {
 
-            if (this.status == null) return;
+            if (this.status == null || (e as MouseEventArgs)?.Button == MouseButtons.Right) return;
 
             TweetDetails td = new TweetDetails(
                 this.status,

@@ -204,7 +204,7 @@ namespace NicoTweet
             TabSettingFilePath = SettingFilePath + "TabSettings.ini";
 
             // 設定バグを対処する暫定処置
-            if (!File.Exists(SettingFilePath + "temp.txt") && File.Exists(SettingFilePath + "Setting.ini"))
+            if (!File.Exists(SettingFilePath + "temp.txt"))
             {
                 // Setting.ini is deleted once per profile: the temp.txt marker created next stops
                 // this branch on later starts, and on that one run fresh defaults are saved in

@@ -11,8 +11,7 @@ namespace Tests
     /// <summary>The flowing tweets, the detail windows and the tab settings, opened as the program opens them.</summary>
     public class DetailsTests : Ui
     {
-        static readonly OAuthTokens Alice = new OAuthTokens { AccessToken = "alice-token", AccessTokenSecret = "alice-secret" };
-        static readonly OAuthTokens Bob = new OAuthTokens { AccessToken = "bob-token", AccessTokenSecret = "bob-secret" };
+        static readonly OAuthTokens Alice = Tokens("alice"), Bob = Tokens("bob");
 
         static string[] Column(Control tab, int column)
         {
@@ -67,8 +66,8 @@ namespace Tests
             // The reply box comes filled with "@alice "; its edited text is posted.
             OnDialog<ReplyBox>(box =>
             {
-                box.Controls.OfType<TextBox>().First(t => !t.ReadOnly).Text = "@alice 返信のテスト";
-                box.AcceptButton.PerformClick();
+                Find<TextBox>(box, "ReplyText").Text = "@alice 返信のテスト";
+                Click(box, "OKButton");
             });
             Click(details, "ReplyButton");
             Assert.Equal("返信しました", Message());

@@ -13,13 +13,11 @@ namespace Tests
     /// <summary>The main window's menus that need no window of their own, against the stand-in.</summary>
     public class MenuTests : Ui
     {
-        static readonly OAuthTokens Alice = new OAuthTokens { AccessToken = "alice-token", AccessTokenSecret = "alice-secret" };
-        static readonly OAuthTokens Bob = new OAuthTokens { AccessToken = "bob-token", AccessTokenSecret = "bob-secret" };
+        static readonly OAuthTokens Alice = Tokens("alice"), Bob = Tokens("bob");
 
         string[] Texts(string tab)
         {
-            Until(() => Tab(tab) != null && Rows(Tab(tab)).Length > 0);
-            return Rows(Tab(tab)).Select(r => r[2]).ToArray();
+            return Fetched(tab).Select(r => r[2]).ToArray();
         }
 
         [Fact]
@@ -35,7 +33,6 @@ namespace Tests
             Menu("送信したダイレクトメッセージToolStripMenuItem");
             Assert.Equal(new[] { "ありがとう！" }, Texts("送信したダイレクトメッセージ"));
             Menu("お気に入りToolStripMenuItem");
-            Until(() => Tab("お気に入り") != null && Rows(Tab("お気に入り")).Length == 2);
             Assert.Equal(new[] { "猫の写真を撮りました #cats", "新しいカフェを見つけた #cafe" }, Texts("お気に入り"));
 
             // A tab's own close button clears its View check too.
@@ -53,7 +50,6 @@ namespace Tests
             Menu("リツイートされたあなたのツイートToolStripMenuItem");
             Assert.Equal(new[] { "動画を見ながらツイート中" }, Texts("リツイートされたあなたのツイート"));
             Menu("みんなのリツイートToolStripMenuItem");
-            Until(() => Tab("みんなのリツイート") != null && Rows(Tab("みんなのリツイート")).Length == 2);
             Assert.Equal(new[] { "RT @alice: 動画を見ながらツイート中", "RT @carol: 新しいカフェを見つけた #cafe" }, Texts("みんなのリツイート"));
         }
 
@@ -105,11 +101,11 @@ namespace Tests
             Start();
             ToolStripMenuItem lists = Main.リストToolStripMenuItem;
             Assert.Equal(new[] { "friends", "tech", "news / bob", "cats / carol" }, lists.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
-            Assert.Equal(new[] { "news / bob" }, Field<ToolStripMenuItem>("あなたが登録されているリストToolStripMenuItem").DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+            Assert.Equal(new[] { "news / bob" }, Field<ToolStripMenuItem>(Main, "あなたが登録されているリストToolStripMenuItem").DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
 
             lists.DropDownItems[0].PerformClick();
-            Assert.All(Rows(Tab("friends")), r => Assert.True(r[1].StartsWith("bob/") || r[1].StartsWith("carol/")));
             Assert.Contains("@alice 土曜日なら空いてます", Texts("friends"));
+            Assert.All(Rows(Tab("friends")), r => Assert.True(r[1].StartsWith("bob/") || r[1].StartsWith("carol/")));
 
             // A subscribed list of another owner opens too.
             lists.DropDownItems[3].PerformClick();
@@ -139,7 +135,7 @@ namespace Tests
                 TwitterStatus.Update(Bob, "paging " + i);
             }
             Start();
-            Until(() => Rows(Tab("ホームタイムライン")).Length == 20);
+            Assert.Equal(20, Rows(Tab("ホームタイムライン")).Length);
             Assert.Equal("paging 24", Rows(Tab("ホームタイムライン"))[0][2]);
             Click(Tab("ホームタイムライン"), "ManyUpdate");
             Until(() => Rows(Tab("ホームタイムライン")).Length == 25 + 11);
@@ -195,11 +191,11 @@ namespace Tests
             Assert.Equal(System.Drawing.Color.Gray, Main.TransparencyKey);
             Assert.Equal(System.Drawing.Color.Snow, Main.BackColor);
 
-            Field<CheckBox>("TopMostCheck").Checked = true;
+            Field<CheckBox>(Main, "TopMostCheck").Checked = true;
             Assert.True(Main.TopMost && Main.MainTweetPanel.TopMost);
-            Field<CheckBox>("TopMostCheck").Checked = false;
+            Field<CheckBox>(Main, "TopMostCheck").Checked = false;
             Assert.False(Main.TopMost);
-            Assert.Matches(@"^API: \d+/350$", Field<ToolStripStatusLabel>("toolStripStatusLabel1").Text);
+            Assert.Matches(@"^API: \d+/350$", Field<ToolStripStatusLabel>(Main, "toolStripStatusLabel1").Text);
         }
 
         [Fact]

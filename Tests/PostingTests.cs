@@ -14,11 +14,6 @@ namespace Tests
 {
     public class PostingTests : Ui
     {
-        static OAuthTokens Tokens(string account)
-        {
-            return new OAuthTokens { AccessToken = account + "-token", AccessTokenSecret = account + "-secret" };
-        }
-
         static TwitterStatus AlicesLastStatus()
         {
             return TwitterTimeline.UserTimeline(Tokens("alice"), new UserTimelineOptions { UserId = 1 }).ResponseObject.First();
@@ -27,18 +22,6 @@ namespace Tests
         static string LastMessageTo(string account)
         {
             return TwitterDirectMessage.DirectMessages(Tokens(account), new DirectMessagesOptions()).ResponseObject.First().Text;
-        }
-
-        /// <summary>Waits for the row with this text in the column and selects it.</summary>
-        static void Select(Control tab, int column, string text)
-        {
-            Until(() => Rows(tab).Any(r => r[column] == text));
-            tab.Controls.OfType<ListView>().First().Items.Cast<ListViewItem>().First(i => i.SubItems[column].Text == text).Selected = true;
-        }
-
-        static TextBox Field(Form form, string name)
-        {
-            return (TextBox)form.Controls.Find(name, true).First();
         }
 
         [Fact]
@@ -67,7 +50,9 @@ namespace Tests
                 bitmap.Save(picture);
             }
             // Mono shows the file dialog as an internal form: type the path and press its Open button.
-            // Pressing it while the dialog still makes its thumbnails deadlocks Mono, so wait a second.
+            // Pressing it while the dialog still makes its thumbnails deadlocks Mono, so wait a second;
+            // it also hangs reopening at a remembered folder that is gone, so it forgets that first.
+            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ".mono", "mwf_config"));
             DateTime? shown = null;
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
@@ -97,7 +82,7 @@ namespace Tests
             Start();
             ToolStripMenuItem menu = Main.tweetBoxを表示するToolStripMenuItem;
             int height = Main.splitContainer1.SplitterDistance;
-            Menu(menu);
+            menu.PerformClick();
             TweetBoxSeparation window = Open<TweetBoxSeparation>();
             Assert.True(window.Visible && menu.Checked);
             TweetBox box = window.Controls.OfType<TweetBox>().First();
@@ -105,13 +90,13 @@ namespace Tests
             Click(box, "PostButton");
             Assert.Equal("分離した窓から", AlicesLastStatus().Text);
 
-            Menu(menu);
+            menu.PerformClick();
             Assert.True(window.IsDisposed);
             Assert.False(menu.Checked);
             Assert.Same(Main.splitContainer1.Panel2, Main.tBox.Parent);
             Assert.Equal(height, Main.splitContainer1.SplitterDistance);
 
-            Menu(menu);
+            menu.PerformClick();
             Open<TweetBoxSeparation>().Close();
             Pump();
             Assert.False(menu.Checked);
@@ -125,8 +110,8 @@ namespace Tests
             Select(home, 2, "おはようございます。今日もいい天気");
             OnDialog<ReplyBox>(rb =>
             {
-                Assert.Equal("@bob ", Field(rb, "ReplyText").Text);
-                Field(rb, "ReplyText").Text = "@bob おはよう";
+                Assert.Equal("@bob ", Find<TextBox>(rb, "ReplyText").Text);
+                Find<TextBox>(rb, "ReplyText").Text = "@bob おはよう";
                 Click(rb, "OKButton");
             });
             home.TweetMenu.Items[0].PerformClick();
@@ -149,7 +134,7 @@ namespace Tests
                 Click(d, "SendButton");
                 Assert.Equal("メッセージを入力してください", Message());
                 Assert.True(d.Visible);
-                Field(d, "MessageText").Text = "見たよ";
+                Find<TextBox>(d, "MessageText").Text = "見たよ";
                 Click(d, "SendButton");
             });
             ((TweetListTab)messages).DirectMessageMenu.Items[0].PerformClick();
@@ -167,7 +152,7 @@ namespace Tests
             Select(following, 1, "bob/Bob 坊");
             OnDialog<SendDirectMessage>(d =>
             {
-                Field(d, "MessageText").Text = "資料ありがとう";
+                Find<TextBox>(d, "MessageText").Text = "資料ありがとう";
                 Click(d, "SendButton");
             });
             following.Controls.OfType<ListView>().First().ContextMenuStrip.Items[3].PerformClick();

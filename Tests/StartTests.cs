@@ -11,7 +11,7 @@ namespace Tests
             Start();
             Assert.Equal(new[] { "ホームタイムライン", "@メッセージ", "受信したダイレクトメッセージ" },
                 Main.tabControl1.TabPages.Cast<System.Windows.Forms.TabPage>().Select(p => p.Name));
-            Until(() => Rows(Tab("受信したダイレクトメッセージ")).Length == 3);
+            Assert.Equal(3, Rows(Tab("受信したダイレクトメッセージ")).Length);
             Assert.Contains(Rows(Tab("@メッセージ")), r => r[2] == "@alice @carol ランチ行きませんか？");
         }
     }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using NicoTweet;
+using Twitterizer;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -38,8 +39,17 @@ namespace Tests
             settings["UserId"] = userId;
             Main = new TweetList();
             Main.Show();
-            Until(() => Tab("ホームタイムライン") != null && Rows(Tab("ホームタイムライン")).Length > 0);
+            Fetched("ホームタイムライン");
+            Fetched("@メッセージ");
+            Fetched("受信したダイレクトメッセージ");
             return Main;
+        }
+
+        /// <summary>The rows of a tweet tab once its first fetch has ended.</summary>
+        protected string[][] Fetched(string name)
+        {
+            Until(() => Tab(name) is TweetListTab t && !t.CoreObject.FirstExecution && t.TabClose.Enabled);
+            return Rows(Tab(name));
         }
 
         /// <summary>Pumps messages until the condition holds; fails after ten seconds.</summary>
@@ -104,25 +114,49 @@ namespace Tests
             return view.Items.Cast<ListViewItem>().Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text).ToArray()).ToArray();
         }
 
-        protected static void Click(Control owner, string name)
+        protected static T Find<T>(Control owner, string name) where T : Control
         {
-            Button b = (Button)owner.Controls.Find(name, true).First();
-            b.PerformClick();
+            return (T)owner.Controls.Find(name, true).First();
         }
 
-        /// <summary>A field of the main window (its private menu items, check box, status label).</summary>
-        protected T Field<T>(string name)
+        protected static void Click(Control owner, string name)
         {
-            return (T)typeof(TweetList).GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(Main);
+            Find<Button>(owner, name).PerformClick();
+        }
+
+        /// <summary>Waits for the row with this text in the column and selects it.</summary>
+        protected static void Select(Control tab, int column, string text)
+        {
+            Until(() => Rows(tab).Any(r => r[column] == text));
+            tab.Controls.OfType<ListView>().First().Items.Cast<ListViewItem>().First(i => i.SubItems[column].Text == text).Selected = true;
+        }
+
+        /// <summary>A field of a window, private ones too (menu items, check boxes, labels).</summary>
+        protected static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
         }
 
         protected void Menu(string name)
         {
-            Field<ToolStripMenuItem>(name).PerformClick();
+            Field<ToolStripMenuItem>(Main, name).PerformClick();
+        }
+
+        protected static OAuthTokens Tokens(string account)
+        {
+            return new OAuthTokens { AccessToken = account + "-token", AccessTokenSecret = account + "-secret" };
         }
 
         public virtual void Dispose()
         {
+            // Lets the tabs' fetch threads end (they disable a tab's close button meanwhile) before
+            // the windows they fill go away.
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (DateTime.Now < end && Application.OpenForms.OfType<TweetList>().SelectMany(f => f.tabControl1.TabPages.Cast<TabPage>())
+                .Any(p => !Find<Button>(p, "TabClose").Enabled))
+            {
+                Pump(20);
+            }
             foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
             {
                 f.Dispose();

@@ -15,22 +15,7 @@ namespace Tests
     public class WindowsATests : Ui
     {
         const BindingFlags AnyField = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-        static readonly OAuthTokens Alice = new OAuthTokens { AccessToken = "alice-token", AccessTokenSecret = "alice-secret" };
-
-        static T Get<T>(object owner, string field)
-        {
-            return (T)owner.GetType().GetField(field, AnyField).GetValue(owner);
-        }
-
-        void MenuItem(string name)
-        {
-            Get<ToolStripMenuItem>(Main, name).PerformClick();
-        }
-
-        static T Find<T>(Control owner, string name) where T : Control
-        {
-            return (T)owner.Controls.Find(name, true).First();
-        }
+        static readonly OAuthTokens Alice = Tokens("alice");
 
         /// <summary>Presses the left button at (x, y) of the control, moves it by (dx, dy) and lets go.</summary>
         static void Drag(Control c, int x, int y, int dx, int dy)
@@ -66,7 +51,7 @@ namespace Tests
             {
                 Main = new TweetList();
                 Main.Show();
-                Until(() => Tab("ホームタイムライン") != null && Rows(Tab("ホームタイムライン")).Length > 0);
+                Fetched("ホームタイムライン");
                 Assert.Equal("PINを入力してください", refused);
                 Assert.Equal(DialogResult.None, afterEmpty);
                 Assert.Equal("bob", Main.GetUserName());
@@ -84,7 +69,7 @@ namespace Tests
         public void VersionInfoShowsProductNameAndVersion()
         {
             Start();
-            MenuItem("バージョン情報AToolStripMenuItem");
+            Menu("バージョン情報AToolStripMenuItem");
             VersionInfo info = Open<VersionInfo>();
             Assert.Equal("NicoTweet\r\nバージョン 1.5.0", Find<Label>(info, "InfoLabel").Text);
             Click(info, "OKButton");
@@ -104,15 +89,15 @@ namespace Tests
                 // The start-up check says nothing when the program is up to date.
                 Start();
                 Assert.Null(Message());
-                MenuItem("アップデートの確認ToolStripMenuItem");
+                Menu("アップデートの確認ToolStripMenuItem");
                 Assert.Equal("にこついーと は最新バージョンです", Message());
 
                 settings["UpdateCheckAddress"] = address;
-                MenuItem("アップデートの確認ToolStripMenuItem");
+                Menu("アップデートの確認ToolStripMenuItem");
                 Assert.Equal("にこついーと の新しいバージョン 1.60 があります", Message());
 
                 settings["UpdateCheckAddress"] = "http://127.0.0.1:1/version";
-                MenuItem("アップデートの確認ToolStripMenuItem");
+                Menu("アップデートの確認ToolStripMenuItem");
                 Assert.Equal("アップデートの確認に失敗しました", Message());
             }
             finally
@@ -135,7 +120,7 @@ namespace Tests
                 Drag(panel.panel1, 50, 50, 30, 20);
                 Click(d, "OKButton");
             });
-            MenuItem("オプションOToolStripMenuItem");
+            Menu("オプションOToolStripMenuItem");
 
             Assert.All(Main.tabControl1.TabPages.Cast<TabPage>(), p => Assert.Equal(90000, ((TweetListTab)p.Controls[0]).UpdateTimer.Interval));
             Assert.Equal(8, panel.Worker.Length);
@@ -147,9 +132,6 @@ namespace Tests
             Assert.Equal(new Point(origin.X + 30, origin.Y + 20), saved.PanelLocation);
             Assert.Equal(saved.PanelLocation, panel.Location);
 
-            // The constructor deletes Setting.ini once in a profile without temp.txt (its one-time
-            // clean-up); this profile is taken as past it.
-            File.Create(folder + "temp.txt").Dispose();
             Start();
             Assert.Equal(1.5m, Main.ProgramSettings.AutoTweetCheckInterval);
             Assert.Equal(8m, Main.ProgramSettings.OnceVisibleTweetNum);
@@ -171,7 +153,7 @@ namespace Tests
                 smallest = p.Size;
                 Click(d, "CancelButton1");
             });
-            MenuItem("オプションOToolStripMenuItem");
+            Menu("オプションOToolStripMenuItem");
 
             Assert.Equal(new Size(before.Width - 20, before.Height - 10), resized);
             Assert.Equal(new MovableController().MinimumSize, smallest);
@@ -196,14 +178,14 @@ namespace Tests
                 d.textBox1.Text = name;
                 Click(d, "OKButton");
             });
-            MenuItem("ユーザーの検索ToolStripMenuItem");
+            Menu("ユーザーの検索ToolStripMenuItem");
         }
 
         [Fact]
         public void ListEditorCreatesDeletesAndAddsAFollowedUser()
         {
             Start();
-            MenuItem("リストエディタToolStripMenuItem");
+            Menu("リストエディタToolStripMenuItem");
             ListEdit editor = Open<ListEdit>();
             Find<TextBox>(editor, "NameBox").Text = "games";
             Find<TextBox>(editor, "DescriptionBox").Text = "ゲームの話";
@@ -217,12 +199,12 @@ namespace Tests
             Assert.Equal(new[] { "friends", "games" }, TwitterList.GetLists(Alice, "alice").ResponseObject.Select(l => l.Name));
             Assert.Equal(new[] { "friends", "games" }, Rows(editor).Select(r => r[0]));
 
-            MenuItem("フォローしているToolStripMenuItem");
+            Menu("フォローしているToolStripMenuItem");
             Control tab = Tab("aliceがフォローしているユーザー");
             ListView users = Find<ListView>(tab, "Users");
             Until(() => users.Items.Count == 2);
             users.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text.StartsWith("bob/")).Selected = true;
-            Get<ToolStripMenuItem>(tab, "リストに追加するToolStripMenuItem").PerformClick();
+            Field<ToolStripMenuItem>(tab, "リストに追加するToolStripMenuItem").PerformClick();
             ListEdit adder = Open<ListEdit>();
             Assert.NotSame(editor, adder);
             Select(adder, "games");
@@ -246,7 +228,7 @@ namespace Tests
                 Click(d, "OKButton");
             });
             typeof(TweetList).GetMethod("ツイート検索ToolStripMenuItem_Click_1", AnyField).Invoke(Main, new object[] { null, EventArgs.Empty });
-            Until(() => Tab("猫") != null && Rows(Tab("猫")).Length == 2);
+            Assert.Equal(2, Fetched("猫").Length);
             Assert.All(Rows(Tab("猫")), r => Assert.Contains("猫", r[2]));
         }
     }

@@ -123,9 +123,9 @@ namespace Twitterizer
                 {
                     return null;
                 }
-                if (!l.Members.Contains(userId))
+                if (!l.Members.Contains((long)userId))
                 {
-                    l.Members.Add(userId);
+                    l.Members.Add((long)userId);
                 }
                 return s.ToList(l);
             });

@@ -17,38 +17,37 @@ namespace Twitterizer
 {
     internal class UserRec
     {
-        public decimal Id;
+        public long Id;
         public string ScreenName, Name, Description, Location, Icon, Pin, Token, Secret;
         public DateTime Created;
-        public List<decimal> Following = new List<decimal>();
-        public List<decimal> Favorites = new List<decimal>();
+        public List<long> Following = new List<long>();
+        public List<long> Favorites = new List<long>();
         public int Hits;
         public DateTime HitsHour;
     }
 
     internal class StatusRec
     {
-        public decimal Id, UserId;
+        public long Id, UserId;
         public string Text;
         public DateTime Created;
-        public decimal? InReplyTo, RetweetOf;
+        public long? InReplyTo, RetweetOf;
     }
 
     internal class MessageRec
     {
-        public decimal Id, SenderId, RecipientId;
+        public long Id, SenderId, RecipientId;
         public string Text;
         public DateTime Created;
     }
 
     internal class ListRec
     {
-        public long Id;
-        public decimal OwnerId;
+        public long Id, OwnerId;
         public string Name, Slug, Description;
         public bool IsPublic = true;
-        public List<decimal> Members = new List<decimal>();
-        public List<decimal> Subscribers = new List<decimal>();
+        public List<long> Members = new List<long>();
+        public List<long> Subscribers = new List<long>();
     }
 
     internal class Store
@@ -119,7 +118,7 @@ namespace Twitterizer
             return new DateTime(now.Year, now.Month, now.Day, now.Hour, 0, 0);
         }
 
-        internal decimal NewId()
+        internal long NewId()
         {
             return NextId++;
         }
@@ -173,7 +172,7 @@ namespace Twitterizer
                 Text = st.Text,
                 CreatedDate = st.Created,
                 User = ToUser(User(st.UserId)),
-                InReplyToStatusId = st.InReplyTo,
+                InReplyToStatusId = (decimal?)st.InReplyTo,
                 InReplyToScreenName = replied == null ? null : User(replied.UserId).ScreenName,
                 RetweetedStatus = original == null ? null : ToStatus(original)
             };

@@ -65,7 +65,7 @@ namespace Twitterizer
                 StatusRec st = new StatusRec { Id = s.NewId(), UserId = me.Id, Text = text, Created = DateTime.Now };
                 if (options.InReplyToStatusId.HasValue && s.Status(options.InReplyToStatusId.Value) != null)
                 {
-                    st.InReplyTo = options.InReplyToStatusId;
+                    st.InReplyTo = (long)options.InReplyToStatusId.Value;
                 }
                 s.Statuses.Add(st);
                 return s.ToStatus(st);
@@ -97,7 +97,7 @@ namespace Twitterizer
                 {
                     Id = s.NewId(),
                     UserId = me.Id,
-                    RetweetOf = id,
+                    RetweetOf = (long)id,
                     Created = DateTime.Now,
                     Text = "RT @" + s.User(original.UserId).ScreenName + ": " + original.Text
                 };
@@ -176,9 +176,9 @@ namespace Twitterizer
             return Store.Call(tokens, (s, me) =>
             {
                 StatusRec st = s.Status(statusId);
-                if (st != null && !me.Favorites.Contains(statusId))
+                if (st != null && !me.Favorites.Contains(st.Id))
                 {
-                    me.Favorites.Add(statusId);
+                    me.Favorites.Add(st.Id);
                 }
                 return st == null ? null : s.ToStatus(st);
             });
@@ -224,9 +224,9 @@ namespace Twitterizer
                 {
                     return null;
                 }
-                if (!me.Following.Contains(userId))
+                if (!me.Following.Contains(u.Id))
                 {
-                    me.Following.Add(userId);
+                    me.Following.Add(u.Id);
                 }
                 return s.ToUser(u);
             });
@@ -237,7 +237,7 @@ namespace Twitterizer
             return Store.Call(tokens, (s, me) =>
             {
                 UserRec u = s.User(userId);
-                me.Following.Remove(userId);
+                me.Following.Remove((long)userId);
                 return u == null ? null : s.ToUser(u);
             });
         }

@@ -202,6 +202,8 @@ namespace NicoTweet
             // 
             this.AcceptButton = this.OKButton;
             this.CancelButton = this.CancelButton1;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(324, 341);
             this.Controls.Add(this.FrontVisibleCheck);
             this.Controls.Add(this.MessageWindowCheck);

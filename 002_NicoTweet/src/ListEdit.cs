@@ -186,6 +186,8 @@ namespace NicoTweet
             // 
             // ListEdit
             // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(424, 322);
             this.Controls.Add(this.Lists);
             this.Controls.Add(this.DeleteButton);

@@ -1667,7 +1667,7 @@ namespace NicoTweet
             userSetting.Reset();
 
             // 再起動
-            string proc = Directory.GetCurrentDirectory() + "\\" + this.ProductName + ".exe";
+            string proc = Path.Combine(Directory.GetCurrentDirectory(), this.ProductName + ".exe");
             // The new instance is started from the current working directory plus ProductName.exe
             // before this one closes, so the path depends on that directory being the program
             // folder.

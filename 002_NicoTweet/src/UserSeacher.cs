@@ -59,6 +59,8 @@ namespace NicoTweet
             // 
             this.AcceptButton = this.OKButton;
             this.CancelButton = this.CancelButton1;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(280, 101);
             this.Controls.Add(this.InfoLabel);
             this.Controls.Add(this.textBox1);

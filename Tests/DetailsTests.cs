@@ -47,6 +47,11 @@ namespace Tests
             Until(() => panels.Count == 1);
             Assert.Equal("@alice 流れるメンション", panels[0].Controls[0].Text);
             Assert.Equal("メッセージを受信しました", Message());
+
+            // The flowing tweet's ユーザーの詳細 opens the author for the main window.
+            panels[0].ContextMenuStrip.Items[5].PerformClick();
+            Click(Open<UserInfo>(), "TweetsButton");
+            Assert.Contains("@alice 流れるメンション", Fetched("@bob のツイート").Select(r => r[2]));
         }
 
         [Fact]

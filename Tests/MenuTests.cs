@@ -42,6 +42,27 @@ namespace Tests
         }
 
         [Fact]
+        public void TabMenusRetweetFavourAndShowTheSender()
+        {
+            Start();
+            TweetListTab home = (TweetListTab)Tab("ホームタイムライン");
+            Select(home, 2, "おはようございます。今日もいい天気");
+            OnDialog<Check>(c => c.DialogResult = DialogResult.OK);
+            home.TweetMenu.Items[1].PerformClick();
+            Assert.Equal("RT @bob: おはようございます。今日もいい天気", TwitterTimeline.RetweetedByMe(Alice, new TimelineOptions()).ResponseObject[0].Text);
+            home.TweetMenu.Items[3].PerformClick();
+            Assert.Equal("お気に入りに追加しました", Message());
+            Assert.Contains(TwitterFavorite.List(Alice, new ListFavoritesOptions()).ResponseObject, st => st.Id == 101);
+
+            TweetListTab messages = (TweetListTab)Tab("受信したダイレクトメッセージ");
+            Select(messages, 2, "写真見た？");
+            string shown = null;
+            OnDialog<UserInfo>(u => { shown = u.Controls.Find("NameLabel", true)[0].Text; u.Close(); });
+            messages.DirectMessageMenu.Items[1].PerformClick();
+            Assert.Equal("Carol 花蓮 / @carol", shown);
+        }
+
+        [Fact]
         public void RetweetViewsShowTheirRetweets()
         {
             Start();

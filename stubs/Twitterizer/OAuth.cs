@@ -20,7 +20,6 @@ namespace Twitterizer
         public string Token { get; set; }
         public string TokenSecret { get; set; }
         public decimal UserId { get; set; }
-        public string ScreenName { get; set; }
     }
 
     public static class OAuthUtility
@@ -41,7 +40,7 @@ namespace Twitterizer
             TwitterResponse<OAuthTokenResponse> r = Store.Call(null, (s, me) =>
             {
                 UserRec u = s.Users.Find(x => x.Pin == verifier);
-                return u == null ? null : new OAuthTokenResponse { Token = u.Token, TokenSecret = u.Secret, UserId = u.Id, ScreenName = u.ScreenName };
+                return u == null ? null : new OAuthTokenResponse { Token = u.Token, TokenSecret = u.Secret, UserId = u.Id };
             });
             if (r.Result != RequestResult.Success)
             {

@@ -19,7 +19,6 @@ namespace Twitterizer
     {
         public long Id;
         public string ScreenName, Name, Description, Location, Icon, Pin, Token, Secret;
-        public DateTime Created;
         public List<long> Following = new List<long>();
         public List<long> Favorites = new List<long>();
         public int Hits;
@@ -155,7 +154,6 @@ namespace Twitterizer
                 Description = u.Description,
                 Location = u.Location,
                 ProfileImageLocation = new Uri(Path.Combine(BaseDir, "icons", u.Icon)).AbsoluteUri,
-                CreatedDate = u.Created,
                 NumberOfFriends = u.Following.Count,
                 NumberOfFollowers = Users.Count(x => x.Following.Contains(u.Id)),
                 NumberOfStatuses = Statuses.Count(st => st.UserId == u.Id)
@@ -165,7 +163,6 @@ namespace Twitterizer
         internal TwitterStatus ToStatus(StatusRec st)
         {
             StatusRec replied = st.InReplyTo.HasValue ? Status(st.InReplyTo.Value) : null;
-            StatusRec original = st.RetweetOf.HasValue ? Status(st.RetweetOf.Value) : null;
             return new TwitterStatus
             {
                 Id = st.Id,
@@ -173,8 +170,7 @@ namespace Twitterizer
                 CreatedDate = st.Created,
                 User = ToUser(User(st.UserId)),
                 InReplyToStatusId = (decimal?)st.InReplyTo,
-                InReplyToScreenName = replied == null ? null : User(replied.UserId).ScreenName,
-                RetweetedStatus = original == null ? null : ToStatus(original)
+                InReplyToScreenName = replied == null ? null : User(replied.UserId).ScreenName
             };
         }
 
@@ -185,8 +181,7 @@ namespace Twitterizer
                 Id = m.Id,
                 Text = m.Text,
                 CreatedDate = m.Created,
-                Sender = ToUser(User(m.SenderId)),
-                Recipient = ToUser(User(m.RecipientId))
+                Sender = ToUser(User(m.SenderId))
             };
         }
 

@@ -17,7 +17,6 @@ namespace Twitterizer
         public string Description { get; set; }
         public string Location { get; set; }
         public string ProfileImageLocation { get; set; }
-        public DateTime CreatedDate { get; set; }
         public int NumberOfFriends { get; set; }
         public int NumberOfFollowers { get; set; }
         public int NumberOfStatuses { get; set; }
@@ -46,7 +45,6 @@ namespace Twitterizer
         public TwitterUser User { get; set; }
         public decimal? InReplyToStatusId { get; set; }
         public string InReplyToScreenName { get; set; }
-        public TwitterStatus RetweetedStatus { get; set; }
 
         public static TwitterResponse<TwitterStatus> Update(OAuthTokens tokens, string text)
         {
@@ -85,11 +83,11 @@ namespace Twitterizer
         /// <summary>Retweets this status (the original of a retweet) as the signed-in account, once.</summary>
         public TwitterResponse<TwitterStatus> Retweet(OAuthTokens tokens)
         {
-            decimal id = RetweetedStatus == null ? Id : RetweetedStatus.Id;
             return Store.Call(tokens, (s, me) =>
             {
-                StatusRec original = s.Status(id);
-                if (original == null || s.Statuses.Any(st => st.UserId == me.Id && st.RetweetOf == id))
+                StatusRec original = s.Status(Id);
+                original = original != null && original.RetweetOf.HasValue ? s.Status(original.RetweetOf.Value) : original;
+                if (original == null || s.Statuses.Any(st => st.UserId == me.Id && st.RetweetOf == original.Id))
                 {
                     return null;
                 }
@@ -97,7 +95,7 @@ namespace Twitterizer
                 {
                     Id = s.NewId(),
                     UserId = me.Id,
-                    RetweetOf = (long)id,
+                    RetweetOf = original.Id,
                     Created = DateTime.Now,
                     Text = "RT @" + s.User(original.UserId).ScreenName + ": " + original.Text
                 };
@@ -193,9 +191,6 @@ namespace Twitterizer
     public class TwitterRelationshipUser
     {
         public decimal Id { get; set; }
-        public string ScreenName { get; set; }
-        /// <summary>This side follows the other side.</summary>
-        public bool? IsFollowing { get; set; }
         /// <summary>This side is followed by the other side.</summary>
         public bool? IsFollowedBy { get; set; }
     }
@@ -251,11 +246,10 @@ namespace Twitterizer
                 {
                     return null;
                 }
-                bool meFollows = me.Following.Contains(u.Id), itFollows = u.Following.Contains(me.Id);
                 return new TwitterRelationship
                 {
-                    Source = new TwitterRelationshipUser { Id = me.Id, ScreenName = me.ScreenName, IsFollowing = meFollows, IsFollowedBy = itFollows },
-                    Target = new TwitterRelationshipUser { Id = u.Id, ScreenName = u.ScreenName, IsFollowing = itFollows, IsFollowedBy = meFollows }
+                    Source = new TwitterRelationshipUser { Id = me.Id },
+                    Target = new TwitterRelationshipUser { Id = u.Id, IsFollowedBy = me.Following.Contains(u.Id) }
                 };
             });
         }
@@ -311,7 +305,6 @@ namespace Twitterizer
         public string Text { get; set; }
         public DateTime CreatedDate { get; set; }
         public TwitterUser Sender { get; set; }
-        public TwitterUser Recipient { get; set; }
 
         public static TwitterResponse<TwitterDirectMessageCollection> DirectMessages(OAuthTokens tokens, DirectMessagesOptions options)
         {

@@ -112,8 +112,12 @@ namespace Tests
             Start();
             MainForm panel = Main.MainTweetPanel;
             Point origin = panel.PointToScreen(panel.panel1.Location);
+            Size size = panel.panel1.Size;
             OnDialog<DetailSettings>(d =>
             {
+                // The modal loop disables the other windows; the frame's window must take the mouse again (Mono's XplatUI).
+                MethodInfo isEnabled = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("IsEnabled", BindingFlags.Static | BindingFlags.NonPublic);
+                Assert.True((bool)isEnabled.Invoke(null, new object[] { panel.Handle }));
                 Find<NumericUpDown>(d, "IntervalNum").Value = 1.5m;
                 Find<NumericUpDown>(d, "LaneNum").Value = 8;
                 // Dragging the inside of the flowing panel moves it.
@@ -131,6 +135,7 @@ namespace Tests
             Assert.Equal(8m, saved.OnceVisibleTweetNum);
             Assert.Equal(new Point(origin.X + 30, origin.Y + 20), saved.PanelLocation);
             Assert.Equal(saved.PanelLocation, panel.Location);
+            Assert.Equal(size, saved.PanelSize);
 
             Start();
             Assert.Equal(1.5m, Main.ProgramSettings.AutoTweetCheckInterval);

@@ -273,12 +273,20 @@ namespace NicoTweet
         {
             // 枠を固定から外し、見えるように色を付けてドラッグできるようにする
             panelBackColor = mainPanel.panel1.BackColor;
+            // 固定を外すと固定する前の大きさに戻るので、今の位置と大きさを保つ（Monoでは外す前、.NETでは外した後の設定が効く）
+            var bounds = mainPanel.panel1.Bounds;
+            mainPanel.panel1.Bounds = bounds;
             mainPanel.panel1.Dock = DockStyle.None;
+            mainPanel.panel1.Bounds = bounds;
             mainPanel.panel1.BackColor = Color.LightSteelBlue;
             controller.Attach(mainPanel.panel1);
             // モーダルのダイアログは他のウィンドウを使えなくするので、枠のあるウィンドウだけ使えるように戻す
-            mainPanel.Enabled = false;
-            mainPanel.Enabled = true;
+            // （Monoは表示の後で使えなくするので、その後に戻す）
+            BeginInvoke((MethodInvoker)delegate
+            {
+                mainPanel.Enabled = false;
+                mainPanel.Enabled = true;
+            });
         }
 
         private void OKButtonClick(object sender, EventArgs e)

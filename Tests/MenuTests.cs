@@ -92,7 +92,8 @@ namespace Tests
             Assert.False(dave.Checked);
             Assert.DoesNotContain(TwitterFriendship.Friends(Alice, new FriendsOptions { UserId = 1 }).ResponseObject, u => u.ScreenName == "dave");
 
-            dave.Selected = true;
+            // The box that changed is acted on, not the selected row.
+            users.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text.StartsWith("bob/")).Selected = true;
             OnDialog<Check>(c => c.DialogResult = DialogResult.OK);
             dave.Checked = true;
             Assert.Contains(TwitterFriendship.Friends(Alice, new FriendsOptions { UserId = 1 }).ResponseObject, u => u.ScreenName == "dave");
@@ -104,10 +105,10 @@ namespace Tests
             Until(() => users.Items.Count == 3);
             dave = users.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text.StartsWith("dave/"));
             Assert.True(dave.Checked);
-            dave.Selected = true;
+            users.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text.StartsWith("carol/")).Selected = true;
             OnDialog<Check>(c => c.DialogResult = DialogResult.OK);
             dave.Checked = false;
-            Assert.DoesNotContain(TwitterFriendship.Friends(Alice, new FriendsOptions { UserId = 1 }).ResponseObject, u => u.ScreenName == "dave");
+            Assert.Equal(new[] { "bob", "carol" }, TwitterFriendship.Friends(Alice, new FriendsOptions { UserId = 1 }).ResponseObject.Select(u => u.ScreenName).OrderBy(n => n));
 
             // 更新 fetches again without doubling the rows.
             Click(Tab("aliceがフォローしているユーザー"), "UpdateButton");

@@ -1,7 +1,8 @@
 #!/usr/bin/env python3
 """Stand-in for the picture host and the update server, which can't be reached from here.
 
-POST /upload   multipart/form-data (key, message, media) with OAuth Echo headers: keeps the
+POST /upload   multipart/form-data (key, message, media) with OAuth Echo headers (refused
+               with 401 when they are missing or carry no oauth_token): keeps the
                picture and answers {"id": ..., "url": ...}; the url serves it back.
 GET  /p/<id>   the uploaded picture.
 GET  /version  the latest version of the program, read from latest_version.txt beside this file.
@@ -9,7 +10,7 @@ GET  /version  the latest version of the program, read from latest_version.txt b
 Usage: python3 stubs/httpstub.py [port]  (127.0.0.1, port 8765 by default; pictures are kept
 in the folder named by HTTPSTUB_UPLOADS, default stubs/uploads).
 """
-import json, os, sys, uuid
+import json, os, re, sys, uuid
 from email.parser import BytesParser
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 
@@ -39,9 +40,9 @@ class Handler(BaseHTTPRequestHandler):
     def do_POST(self):
         if self.path != "/upload":
             return self.answer(404, b"not found")
-        if not self.headers.get("X-Auth-Service-Provider") or \
-                not self.headers.get("X-Verify-Credentials-Authorization", "").startswith("OAuth "):
-            return self.answer(401, b'{"error": "OAuth Echo headers missing"}', "application/json")
+        auth = self.headers.get("X-Verify-Credentials-Authorization", "")
+        if not self.headers.get("X-Auth-Service-Provider") or not re.match(r'OAuth .*oauth_token="[^"]', auth):
+            return self.answer(401, b'{"error": "OAuth Echo headers missing or without a token"}', "application/json")
         body = self.rfile.read(int(self.headers.get("Content-Length", 0)))
         message = BytesParser().parsebytes(b"Content-Type: " + self.headers["Content-Type"].encode() + b"\r\n\r\n" + body)
         parts = {p.get_param("name", header="content-disposition"): p for p in message.get_payload()} if message.is_multipart() else {}

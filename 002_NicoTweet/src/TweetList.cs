@@ -43,7 +43,7 @@ namespace NicoTweet
         /// </summary>
         public string TabSettingFilePath;
         /// <summary>
-        /// Plain-string copies of the token pair, set in the login-dialog branch of TwitterLogin
+        /// Plain-string copies of the token pair, set in both branches of TwitterLogin
         /// and passed by PictureUpload to the upload helper as separate arguments.
         /// </summary>
         private string AccessTokens = "";
@@ -851,6 +851,8 @@ namespace NicoTweet
                 accessToken.AccessTokenSecret = userSetting["AccessTokenSecret"].ToString();
                 accessToken.ConsumerKey = ConsumerKey;
                 accessToken.ConsumerSecret = ConsumerSecretKey;
+                AccessTokens = accessToken.AccessToken;
+                AccessTokenSecret = accessToken.AccessTokenSecret;
                 // The dialog branch saved UserId as a string, so it is read back as text here.
                 UserID = userSetting["UserId"].ToString();
             }

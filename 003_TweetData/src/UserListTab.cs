@@ -261,7 +261,7 @@ namespace TweetData
                 Check c = new Check("確認", "このユーザーをフォローします\r\nよろしいですか？");
 				if (c.ShowDialog() == DialogResult.OK)
 				{
-                    this.UserFollow(decimal.Parse(Users.SelectedItems[0].SubItems[3].Text));
+                    this.UserFollow(decimal.Parse(e.Item.SubItems[3].Text));
 				}
 				else if (c.DialogResult != DialogResult.OK)
 				{
@@ -276,7 +276,7 @@ namespace TweetData
                 Check c = new Check("確認", "このユーザーのフォローを解除します\r\nよろしいですか？");
 				if (c.ShowDialog() == DialogResult.OK)
 				{
-                    this.UserUnFollow(decimal.Parse(Users.SelectedItems[0].SubItems[3].Text));
+                    this.UserUnFollow(decimal.Parse(e.Item.SubItems[3].Text));
 				}
                 else if (c.DialogResult != DialogResult.OK)
 				{

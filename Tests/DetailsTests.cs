@@ -22,6 +22,7 @@ namespace Tests
         public void NewTweetsFlowInFreeLanesUntilTheScreenIsRefreshed()
         {
             Start();
+            Main.ProgramSettings.ThrowSpeedNum = 20;
             for (int i = 1; i <= 6; i++)
             {
                 TwitterStatus.Update(Bob, "流れる" + i);
@@ -31,27 +32,48 @@ namespace Tests
 
             // Five lanes: the sixth tweet finds none free and is skipped.
             Control.ControlCollection panels = Main.MainTweetPanel.panel1.Controls;
-            Assert.Equal(new[] { "流れる1", "流れる2", "流れる3", "流れる4", "流れる5" }, panels.Cast<Control>().Select(p => p.Controls[0].Text));
-            Control first = panels[0];
+            Assert.Equal(new[] { "流れる1", "流れる2", "流れる3", "流れる4", "流れる5" }, panels.OfType<Panel>().Select(p => p.Controls[0].Text));
+            Panel first = panels.OfType<Panel>().First();
             Assert.Equal("bob/Bob 坊", first.Controls[2].Text);
             int x = first.Left;
+            // Each tweet slides on its own thread while the window goes on answering, and is
+            // released once it has left the screen.
+            var watch = System.Diagnostics.Stopwatch.StartNew();
             Until(() => first.Left < x);
+            Assert.InRange(watch.ElapsedMilliseconds, 0, 2000);
+            Until(() => first.IsDisposed);
+            Assert.DoesNotContain(first, panels.Cast<Control>());
 
             Menu("画面をリフレッシュToolStripMenuItem");
             Assert.Empty(panels);
             Assert.All(Main.MainTweetPanel.Worker, Assert.Null);
 
+            Main.ProgramSettings.ThrowSpeedNum = 5;
             TwitterStatus.Update(Bob, "@alice 流れるメンション");
             Main.tabControl1.SelectTab("@メッセージ");
             Click(Tab("@メッセージ"), "UpdateButton");
-            Until(() => panels.Count == 1);
-            Assert.Equal("@alice 流れるメンション", panels[0].Controls[0].Text);
+            Until(() => panels.OfType<Panel>().Count() == 1);
+            Panel mention = panels.OfType<Panel>().Single();
+            Assert.Equal("@alice 流れるメンション", mention.Controls[0].Text);
             Assert.Equal("メッセージを受信しました", Message());
 
+            // A retweet that the service refuses (the second of the same tweet) says so.
+            OnDialog<Check>(c => c.DialogResult = DialogResult.OK);
+            mention.ContextMenuStrip.Items[1].PerformClick();
+            Assert.Equal("あなたのフォロワーにリツイートしました", Message());
+            OnDialog<Check>(c => c.DialogResult = DialogResult.OK);
+            mention.ContextMenuStrip.Items[1].PerformClick();
+            Assert.Equal("リツイートに失敗しました", Message());
+
             // The flowing tweet's ユーザーの詳細 opens the author for the main window.
-            panels[0].ContextMenuStrip.Items[5].PerformClick();
+            mention.ContextMenuStrip.Items[5].PerformClick();
             Click(Open<UserInfo>(), "TweetsButton");
             Assert.Contains("@alice 流れるメンション", Fetched("@bob のツイート").Select(r => r[2]));
+
+            // 消す releases it at once.
+            mention.ContextMenuStrip.Items[6].PerformClick();
+            Assert.True(mention.IsDisposed);
+            Assert.Empty(panels);
         }
 
         [Fact]
@@ -67,6 +89,16 @@ namespace Tests
             Control talk = Tab("@alice の会話");
             Until(() => Rows(talk).Length == 3);
             Assert.Equal(new[] { "@bob じゃあ土曜日に #meetup", "@alice 土曜日なら空いてます", "@bob 週末の予定はどうですか？" }, Column(talk, 2));
+
+            // With the first tweet deleted, the conversation shows what is left of it.
+            Click(talk, "TabClose");
+            string store = System.Environment.GetEnvironmentVariable("TWITTERIZER_STORE");
+            var json = Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText(store));
+            json["Statuses"].Single(st => (long)st["Id"] == 103).Remove();
+            System.IO.File.WriteAllText(store, json.ToString());
+            Click(details, "ConversationButton");
+            Until(() => Rows(Tab("@alice の会話")).Length == 2);
+            Assert.Equal(new[] { "@bob じゃあ土曜日に #meetup", "@alice 土曜日なら空いてます" }, Column(Tab("@alice の会話"), 2));
 
             // The reply box comes filled with "@alice "; its edited text is posted.
             OnDialog<ReplyBox>(box =>

@@ -132,6 +132,17 @@ namespace Tests
             // A subscribed list of another owner opens too.
             lists.DropDownItems[3].PerformClick();
             Assert.Contains("C#でWindowsフォームを書いています #dev", Texts("cats / carol"));
+
+            // A name lookup that the service refuses without throwing gives an empty name.
+            OAuthTokens token = Main.accessToken;
+            Main.accessToken = Tokens("nobody");
+            Assert.Equal("", Main.GetUserName());
+            Main.accessToken = token;
+
+            // An account with no lists of its own, and in none, still gets the lists it follows.
+            Main.Close();
+            Start("dave", "4");
+            Assert.Equal(new[] { "リストはありません", "news / bob" }, Main.リストToolStripMenuItem.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
         }
 
         [Fact]
@@ -159,8 +170,12 @@ namespace Tests
             Start();
             Assert.Equal(20, Rows(Tab("ホームタイムライン")).Length);
             Assert.Equal("paging 24", Rows(Tab("ホームタイムライン"))[0][2]);
-            Click(Tab("ホームタイムライン"), "ManyUpdate");
-            Until(() => Rows(Tab("ホームタイムライン")).Length == 25 + 11);
+            // The next page comes on a thread of its own, which touches the windows only through Invoke.
+            Checked(() =>
+            {
+                Click(Tab("ホームタイムライン"), "ManyUpdate");
+                Until(() => Rows(Tab("ホームタイムライン")).Length == 25 + 11);
+            });
             Assert.Equal("おはようございます。今日もいい天気", Rows(Tab("ホームタイムライン")).Last()[2]);
         }
 
@@ -170,16 +185,21 @@ namespace Tests
             TwitterUser.Show("alice");
             string store = Environment.GetEnvironmentVariable("TWITTERIZER_STORE");
             var json = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(store));
-            for (int i = 0; i < 25; i++)
+            var newsFollowers = (Newtonsoft.Json.Linq.JArray)json["Lists"].Single(l => (long)l["Id"] == 303)["Subscribers"];
+            for (int i = 0; i < 45; i++)
             {
                 json["Users"].Last.AddAfterSelf(Newtonsoft.Json.Linq.JObject.FromObject(new
                 {
-                    Id = 500 + i, ScreenName = "fan" + i, Name = "Fan", Icon = "dave.png", Following = new[] { 1 }, Favorites = new int[0]
+                    Id = 500 + i, ScreenName = "fan" + i, Name = "Fan", Icon = "dave.png", Following = i < 25 ? new[] { 1 } : new int[0], Favorites = new int[0]
                 }));
-                json["Lists"].Last.AddAfterSelf(Newtonsoft.Json.Linq.JObject.FromObject(new
+                newsFollowers.Add(500 + i);
+                if (i < 25)
                 {
-                    Id = 600 + i, OwnerId = 2, Name = "l" + i, Slug = "l" + i, Members = new[] { 1 }, Subscribers = new int[0]
-                }));
+                    json["Lists"].Last.AddAfterSelf(Newtonsoft.Json.Linq.JObject.FromObject(new
+                    {
+                        Id = 600 + i, OwnerId = 2, Name = "l" + i, Slug = "l" + i, Members = new[] { 1 }, Subscribers = new int[0]
+                    }));
+                }
             }
             File.WriteAllText(store, json.ToString());
             Start();
@@ -187,14 +207,52 @@ namespace Tests
             Menu("フォローされているToolStripMenuItem");
             Control users = Tab("aliceをフォローしているユーザー");
             Until(() => Rows(users).Length == 20);
-            Click(users, "ManyUpdate");
-            Until(() => Rows(users).Length == 28);
+            ListView view = (ListView)users.Controls.Find("Users", true)[0];
+            view.Items[0].Selected = true;
+            // The next page comes on a thread of its own, which touches the tab only through Invoke.
+            Checked(() =>
+            {
+                Click(users, "ManyUpdate");
+                Until(() => Rows(users).Length == 28);
+            });
+            Assert.Empty(view.SelectedItems);
 
             Main.ListTabAdd("lists", new ListTabType(TabTypes.ListCollections) { Token = Main.accessToken, Option = new object[] { "alice" } });
             Control lists = Tab("lists");
             Until(() => Rows(lists).Length == 20);
             Click(lists, "ManyUpdate");
             Until(() => Rows(lists).Length == 26);
+
+            // A list's 47 followers come in three pages.
+            Main.UserTabAdd("news のフォロワー", new UserListTabType(TabTypes.ListFollowers) { Token = Main.accessToken, Option = new object[] { "303", "bob" } });
+            Control followers = Tab("news のフォロワー");
+            Until(() => Rows(followers).Length == 20 && Find<Button>(followers, "TabClose").Enabled);
+            Click(followers, "ManyUpdate");
+            Until(() => Rows(followers).Length == 40 && Find<Button>(followers, "TabClose").Enabled);
+            Click(followers, "ManyUpdate");
+            Until(() => Rows(followers).Length == 47);
+        }
+
+        [Fact]
+        public void TabsWhoseFetchFailsCanStillBeClosed()
+        {
+            Start();
+            Main.TweetTabAdd("猫", new TweetTabType(TabTypes.TweetSearch) { Token = Main.accessToken, Option = new object[] { "猫" } });
+            Assert.Equal(2, Fetched("猫").Length);
+
+            // The service can no longer be reached.
+            Environment.SetEnvironmentVariable("TWITTERIZER_STORE", Path.Combine(Dir, "gone", "store.json"));
+            Checked(() =>
+            {
+                Click(Tab("猫"), "UpdateButton");
+                Until(() => Find<Button>(Tab("猫"), "TabClose").Enabled);
+                Main.ListTabAdd("lists", new ListTabType(TabTypes.ListCollections) { Token = Main.accessToken, Option = new object[] { "alice" } });
+                Until(() => Find<Button>(Tab("lists"), "TabClose").Enabled);
+            });
+            Assert.Empty(Rows(Tab("lists")));
+            Main.tabControl1.SelectTab("猫");
+            Click(Tab("猫"), "TabClose");
+            Assert.Null(Tab("猫"));
         }
 
         [Fact]
@@ -224,17 +282,9 @@ namespace Tests
         public void LogoutClearsTheTokenAndRestartsTheProgram()
         {
             Start();
-            string cwd = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = Dir;
-            try
-            {
-                // No program in this folder: the restart is attempted there and fails.
-                var e = Assert.Throws<Win32Exception>(() => Menu("ログアウトするLToolStripMenuItem"));
-            }
-            finally
-            {
-                Environment.CurrentDirectory = cwd;
-            }
+            // The restart is tried in the folder of the program that runs (here the test runner's,
+            // which holds no NicoTweet.exe), and fails.
+            Assert.Throws<Win32Exception>(() => Menu("ログアウトするLToolStripMenuItem"));
             Assert.Equal("", NicoTweet.Properties.Settings.Default["AccessToken"]);
         }
 

@@ -2,6 +2,9 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using CommonFunctions;
 using TweetData;
 using Xunit;
 
@@ -10,6 +13,19 @@ namespace Tests
     /// <summary>The rules that the tabs and the settings files rest on.</summary>
     public class RuleTests : Ui
     {
+        /// <summary>A type that the settings files never hold; it notes when one is built from a file.</summary>
+        [Serializable]
+        public class Stranger
+        {
+            public static bool Built;
+
+            [OnDeserialized]
+            void Loaded(StreamingContext context)
+            {
+                Built = true;
+            }
+        }
+
         static TabSettingClass Named(string name)
         {
             return new TabSettingClass(SystemFonts.DefaultFont, Color.Red, Color.Blue, true, false, name);
@@ -27,8 +43,8 @@ namespace Tests
             Assert.Equal(-1, c.Search("nothing"));
             Assert.Same(first, c.Get(c.Search("Home")));
 
-            // A name that is not there hands CollectionBase an item it does not hold.
-            Assert.Throws<ArgumentException>(() => c.Remove("nothing"));
+            // A name that is not there removes nothing.
+            c.Remove("nothing");
             Assert.Equal(3, c.Count);
             c.Remove("Home");
             Assert.Equal(new[] { "Mentions", "Home" }, c.Cast<TabSettingClass>().Select(t => t.TabName));
@@ -67,6 +83,17 @@ namespace Tests
             File.WriteAllText(tabs, "broken");
             Assert.Null(Utility.LoadFromBinaryFile(ini));
             Assert.Equal(0, Utility.LoadTabSettings(tabs).Count);
+
+            // A file that holds another type is refused before anything of it is built.
+            using (FileStream fs = File.Create(ini))
+            {
+                new BinaryFormatter().Serialize(fs, new Stranger());
+            }
+            File.Copy(ini, tabs, true);
+            Assert.Null(Utility.LoadFromBinaryFile(ini));
+            Assert.Equal(0, Utility.LoadTabSettings(tabs).Count);
+            Assert.Null(CommonFunc.LoadFromBinaryFile(ini, typeof(ntSetting)));
+            Assert.False(Stranger.Built);
         }
     }
 }

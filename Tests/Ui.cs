@@ -74,6 +74,29 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// Runs the steps with Windows Forms' cross-thread check on, and fails when a thread ends on
+        /// an exception meanwhile (that check's or any other).
+        /// </summary>
+        protected static void Checked(Action steps)
+        {
+            Exception thrown = null;
+            UnhandledExceptionEventHandler caught = (s, e) => thrown = (Exception)e.ExceptionObject;
+            AppDomain.CurrentDomain.UnhandledException += caught;
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                steps();
+                Pump();
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
+                AppDomain.CurrentDomain.UnhandledException -= caught;
+            }
+            Assert.Null(thrown);
+        }
+
         /// <summary>Answers the next modal dialog of type T when it shows.</summary>
         protected static void OnDialog<T>(Action<T> answer) where T : Form
         {

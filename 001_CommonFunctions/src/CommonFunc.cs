@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 namespace CommonFunctions
 {
@@ -9,8 +10,8 @@ namespace CommonFunctions
 	{
 		//ファイル형식으로 객체를 저장함.
 		public static bool SaveToBinaryFile(object obj,string paths){
-			//ファイルスト리ーム를 작성함
-			FileStream fs = new FileStream(paths,FileMode.Create,FileAccess.Write);
+			//メモリに直列化し、成功したときだけファイルを書き換える
+			MemoryStream fs = new MemoryStream();
 			//バイ나리形式으로 서식化하는 BinaryFormatter를 작성함
 			BinaryFormatter bf = new BinaryFormatter();
 			bool b = false;
@@ -28,11 +29,14 @@ namespace CommonFunctions
 			{
 				fs.Close();
 			}
+			if(b){
+				File.WriteAllBytes(paths,fs.ToArray());
+			}
 			return b;
 		}
 
-		//ファイル形式으로부터 객체를 로드함
-		public static object LoadFromBinaryFile(string path){
+		//ファイル形式으로부터 객체를 로드함 (typesに挙げた型だけを読み込む)
+		public static object LoadFromBinaryFile(string path,params Type[] types){
 			//존재하는지확인
 			if(File.Exists(path)==false){
 				return null;
@@ -41,7 +45,8 @@ namespace CommonFunctions
 			FileStream fs = new FileStream(path,FileMode.Open,FileAccess.Read);
 			//バイ나리形式으로 서식化하는 BinaryFormatter를 작성함
 			BinaryFormatter bf = new BinaryFormatter();
-			object obj = new object();
+			bf.Binder = new AllowedTypesBinder(types);
+			object obj = null;
 			try{
 				//逆直列化함(열어)
 				obj = bf.Deserialize(fs);
@@ -68,6 +73,22 @@ namespace CommonFunctions
 				}
 			}
 
+		}
+	}
+
+	//挙げた型のほかは逆直列化させないバインダー
+	public class AllowedTypesBinder : SerializationBinder
+	{
+		private Type[] types;
+		public AllowedTypesBinder(params Type[] allowed){
+			types = allowed;
+		}
+		public override Type BindToType(string assemblyName,string typeName){
+			Type t = Array.Find(types,x => x.FullName == typeName);
+			if(t == null){
+				throw new SerializationException(typeName);
+			}
+			return t;
 		}
 	}
 }

@@ -75,6 +75,8 @@ namespace NicoTweet
                 Utility.PrintLog("log.log", e.Message);
             }
             this.panel1.Controls.Add(pl);
+            //流すツイートもこのウィンドウに置き、そのInvokeが画面のスレッドに届くようにする
+            this.panel1.Controls.Add(to);
             to.ThrowThreadStart();
             this.Worker[lane] = to.th;
         }

@@ -210,16 +210,16 @@ namespace NicoTweet
                 // this branch on later starts, and on that one run fresh defaults are saved in
                 // place of the deleted file.
                 File.Delete(SettingFilePath + "Setting.ini");
-                File.Create(SettingFilePath + "temp.txt");
+                File.Create(SettingFilePath + "temp.txt").Close();
             }
 
             // From here on SettingFilePath names the file, not the folder.
             SettingFilePath += "Setting.ini";
-            // An existing file replaces the defaults. Otherwise the defaults built above are
-            // saved, so the file exists for later runs and the closing handler.
+            // An existing file that loads replaces the defaults. Otherwise the defaults built above
+            // are saved, so the file exists for later runs and the closing handler.
             if (File.Exists(SettingFilePath))
             {
-                ProgramSettings = Utility.LoadFromBinaryFile(SettingFilePath);
+                ProgramSettings = Utility.LoadFromBinaryFile(SettingFilePath) ?? ProgramSettings;
             }
             else if (!File.Exists(SettingFilePath))
             {
@@ -1272,8 +1272,7 @@ namespace NicoTweet
         /// <param name="e"></param>
         private void TopMostCheckCheckedChanged(object sender, EventArgs e)
         {
-            // Checking raises both this form and MainForm. Unchecking clears TopMost only on this
-            // form, so MainForm stays on top.
+            // Checking raises both this form and MainForm, and unchecking lowers both again.
             if (TopMostCheck.Checked)
             {
                 TopMost = true;
@@ -1282,6 +1281,7 @@ namespace NicoTweet
             else
             {
                 TopMost = false;
+                MainTweetPanel.TopMost = false;
             }
         }
 
@@ -1290,17 +1290,17 @@ namespace NicoTweet
             TwitterResponse<TwitterUser> user;
             try
             {
-                // Each call makes a user lookup request. On any exception the error is logged and
-                // an empty string is returned, so callers get an empty name rather than an
-                // exception.
+                // Each call makes a user lookup request. On any exception, or a failed lookup with
+                // no user, the error is logged and an empty string is returned, so callers get an
+                // empty name rather than an exception.
                 user = TwitterUser.Show(accessToken, decimal.Parse(UserID));
+                return user.ResponseObject.ScreenName;
             }
             catch (Exception exception)
             {
                 Utility.PrintLog("log.log", exception.Message);
                 return "";
             }
-            return user.ResponseObject.ScreenName;
         }
 
         #region 購読リスト関係
@@ -1347,13 +1347,11 @@ namespace NicoTweet
             {
                 // あなたが購読しているリスト情報の取得
                 list = TwitterList.GetLists(accessToken, GetUserName());
-                // With no own lists, a placeholder item is added and the method returns.
-                // Memberships and subscriptions are then not fetched, and the collection call at
-                // the end is skipped.
+                // With no own lists, a placeholder item is added; memberships and subscriptions
+                // are still fetched.
                 if (list.ResponseObject.Count == 0)
                 {
                     リストToolStripMenuItem.DropDownItems.Add("リストはありません");
-                    return;
                 }
                 else
                 {
@@ -1370,12 +1368,11 @@ namespace NicoTweet
                 // あなたが登録されているリスト情報を取得
                 memberships = TwitterList.GetMemberships(accessToken, GetUserName());
                 // Membership items are labelled "list / owner", for example "news / someone".
-                // UserMembershipsListAdd splits that label again, and an empty result returns
-                // before subscriptions are fetched.
+                // UserMembershipsListAdd splits that label again. An empty result adds a
+                // placeholder, and subscriptions are still fetched.
                 if (memberships.ResponseObject.Count == 0)
                 {
                     あなたが登録されているリストToolStripMenuItem.DropDownItems.Add("リストはありません");
-                    return;
                 }
                 else
                 {
@@ -1669,10 +1666,9 @@ namespace NicoTweet
             userSetting.Reset();
 
             // 再起動
-            string proc = Path.Combine(Directory.GetCurrentDirectory(), this.ProductName + ".exe");
-            // The new instance is started from the current working directory plus ProductName.exe
-            // before this one closes, so the path depends on that directory being the program
-            // folder.
+            string proc = Path.Combine(Application.StartupPath, this.ProductName + ".exe");
+            // The new instance is started from the program's own folder plus ProductName.exe
+            // before this one closes, whatever the working directory is.
             System.Diagnostics.Process.Start(proc);
             this.Close();
         }

@@ -102,7 +102,7 @@ namespace TweetData
 
             string[] lviItem = new string[4];
 
-            // The returned key is also used as the image file path in Image.FromFile below.
+            // The returned key is also the path of the image file read below.
             String iconKey = Utility.GetUserIcon(tl.User.ProfileImageLocation);
 
             // Column 0 has no text because it shows only the owner icon, through ImageKey.
@@ -118,7 +118,7 @@ namespace TweetData
                 // that IconList does not contain.
                 try
                 {
-                    ((TweetList)this.ParentForm).IconList.Images.Add(iconKey, Image.FromFile(iconKey));
+                    ((TweetList)this.ParentForm).IconList.Images.Add(iconKey, Image.FromStream(new MemoryStream(File.ReadAllBytes(iconKey))));
                 }
                 catch (System.IO.FileNotFoundException e)
                 {

@@ -60,6 +60,7 @@ namespace TweetData
 			{
 				ParentTab.EnabledChange(true);
 				 Utility.PrintLog("log.log", ex.Message);
+				return;
 			}
 
 

@@ -113,8 +113,8 @@ namespace TweetData
         public void Remove(String tabName)
         {
             int hoge = 0;
-            // tsc starts as a new instance that is not in the list. If no TabName matches, that
-            // instance is what Remove receives.
+            // tsc starts as a new instance that is not in the list. If no TabName matches,
+            // nothing is removed.
             TabSettingClass tsc = new TabSettingClass();
             for (; hoge < List.Count; hoge++)
             {
@@ -125,7 +125,10 @@ namespace TweetData
                 }
             }
 
-            List.Remove(tsc);
+            if (hoge < List.Count)
+            {
+                List.Remove(tsc);
+            }
         }
 
         /// <summary>

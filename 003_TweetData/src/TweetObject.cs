@@ -123,7 +123,8 @@ namespace TweetData {
             TweetPanel.ContextMenuStrip = ccms;
             ccms = null;
 
-            deleteTimer = new System.Windows.Forms.Timer();
+            components = new System.ComponentModel.Container();
+            deleteTimer = new System.Windows.Forms.Timer(components);
             deleteTimer.Tick += new EventHandler(deleteTimer_Tick);
             deleteTimer.Interval = 30000;
             UserIcon.Location = new Point(0, 0);
@@ -148,10 +149,13 @@ namespace TweetData {
 
 
         protected override void Dispose(bool disposing) {
-            if (this.InvokeRequired) {
-                this.Invoke(new DisposingThread(this.Dispose));
+            if (this.InvokeRequired && this.IsHandleCreated) {
+                //流れ終わったスレッドからは、待たずに画面のスレッドへ渡す (ウィンドウが先に消えていればこのスレッドで解放する)
+                this.BeginInvoke(new DisposingThread(this.Dispose));
             } else {
                 if (disposing && (components != null)) {
+                    //止めたスレッドが自分をもう一度解放しないように
+                    this.ThreadAlive = false;
                     this.th.Abort();
                     this.status = null;
                     this.TweetPanel.Visible = false;
@@ -193,42 +197,38 @@ namespace TweetData {
                 } catch (System.InvalidOperationException ioe) {
                     this.TweetPanel.Visible = false;
                     Utility.PrintLog("log.log", ioe.Message);
+                    this.Dispose(true);
                 } catch (Exception e) {
                     Utility.PrintLog("log.log", e.Message);
-
-                } finally {
                     this.Dispose(true);
                 }
             }
         }
 
 
+        //流すスレッドの中身。待つのはこのスレッドで、パネルを動かすのだけ画面のスレッドで行う
         public void TweetThreading() {
-            if (this.InvokeRequired) {
-                this.Invoke(new TweetThreadFunction(this.TweetThreading));
-            } else {
-                try {
-                    //ツイートの画面上のX軸の位置+横幅(ここは動的なので要注意
-                    //もし0より左に行けば、それは見えない位置なので、スレッドを中断して、
-                    //使用済みのオブジェクトを解放
-                    while (this.TweetPanel.Location.X + this.TweetPanel.Size.Width > 0) {
-                        if (this.ThreadAlive) {
-                            this.TweetPanel.Location = new Point(this.TweetPanel.Location.X - throws.SlidingNum, this.TweetPanel.Location.Y);
-                            System.Threading.Thread.Sleep(throws.SleepTime);
-                        } else {
-                            System.Threading.Thread.Sleep(200);
-                        }
-                    }
-                } catch (System.InvalidOperationException ioe) {
-                    this.TweetPanel.Visible = false;
-                    Utility.PrintLog("log.log", ioe.Message);
-                } catch (Exception e) {
-                    this.TweetPanel.Visible = false;
-                    Utility.PrintLog("log.log", e.Message);
-                } finally {
+            try {
+                //ツイートの画面上のX軸の位置+横幅(ここは動的なので要注意
+                //もし0より左に行けば、それは見えない位置なので、スレッドを中断して、
+                //使用済みのオブジェクトを解放
+                while (this.TweetPanel.Location.X + this.TweetPanel.Size.Width > 0) {
                     if (this.ThreadAlive) {
-                        this.Dispose(true);
+                        this.Invoke(new TweetThreadFunction(() => this.TweetPanel.Location = new Point(this.TweetPanel.Location.X - throws.SlidingNum, this.TweetPanel.Location.Y)));
+                        System.Threading.Thread.Sleep(throws.SleepTime);
+                    } else {
+                        System.Threading.Thread.Sleep(200);
                     }
+                }
+            } catch (System.InvalidOperationException ioe) {
+                this.TweetPanel.Visible = false;
+                Utility.PrintLog("log.log", ioe.Message);
+            } catch (Exception e) {
+                this.TweetPanel.Visible = false;
+                Utility.PrintLog("log.log", e.Message);
+            } finally {
+                if (this.ThreadAlive) {
+                    this.Dispose(true);
                 }
             }
         }
@@ -279,6 +279,7 @@ namespace TweetData {
                 parentForm.parentForm);
             td.ShowDialog();
             td.BringToFront();
+            td.Dispose();
 
         }
 
@@ -318,11 +319,13 @@ namespace TweetData {
             if (check.ShowDialog() == DialogResult.OK) {
 
                 try {
-                    this.status.Retweet(parentForm.accessToken);
-
-                    MessageWindow mw = new MessageWindow("あなたのフォロワーにリツイートしました");
-                    mw.Show();
-                    
+                    if (this.status.Retweet(parentForm.accessToken).Result == RequestResult.Success) {
+                        MessageWindow mw = new MessageWindow("あなたのフォロワーにリツイートしました");
+                        mw.Show();
+                    } else {
+                        MessageWindow mw = new MessageWindow("リツイートに失敗しました");
+                        mw.Show();
+                    }
                 } catch (Exception ee) {
                     Utility.PrintLog("log.log", ee.Message);
                 }

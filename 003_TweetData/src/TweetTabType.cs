@@ -337,6 +337,7 @@ namespace TweetData
         {
             ListStatusesOptions option = new ListStatusesOptions
             {
+                Count = this.GetNums,
                 Page = this.PageCount,
                 IncludeEntites = true
             };
@@ -677,6 +678,7 @@ namespace TweetData
         {
             ListStatusesOptions option = new ListStatusesOptions
             {
+                Count = this.GetNums,
                 Page = this.PageCount,
                 IncludeEntites = true
             };
@@ -733,6 +735,7 @@ namespace TweetData
 
             if (res == null)
             {
+                ParentTab.EnabledChange(true);
                 return;
             }
 
@@ -784,6 +787,11 @@ namespace TweetData
                         break;
                     }
                     TwitterStatus InReply = TwitterStatus.Show((decimal)tweet.InReplyToStatusId).ResponseObject;
+                    //消された・非公開のツイートでは、そこまでの会話を表示する
+                    if (InReply == null)
+                    {
+                        break;
+                    }
                     tweets.Add(InReply);
                     tweet = InReply;
                 }

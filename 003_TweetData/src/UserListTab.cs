@@ -76,7 +76,7 @@ namespace TweetData
                 try
                 {
 
-                    ((TweetList)this.ParentForm).IconList.Images.Add(path, Image.FromFile(path));
+                    ((TweetList)this.ParentForm).IconList.Images.Add(path, Image.FromStream(new MemoryStream(File.ReadAllBytes(path))));
                 }
                 catch (FileNotFoundException ex)
                 {
@@ -169,31 +169,32 @@ namespace TweetData
             catch (Exception ex)
             {
                 Utility.PrintLog("log.log", ex.Message);
-            }
-            finally
-            {
+                //始まらなかったときだけ戻す。始まったときは読み込みの終わりにMoreUpdateが戻す
                 this.TabClose.Enabled = true;
             }
         }
-        //もっと読み込むメソッド
+        //もっと読み込むメソッド (別スレッドで動くので、画面はInvokeを通して触る)
         private void MoreUpdate()
         {
             CoreObject.Next_Cursor = NextCursor;
-            Users.SelectedItems.Clear();
+            this.Invoke(new MethodInvoker(Users.SelectedItems.Clear));
             try
             {
-                this.TabClose.Enabled = false;
+                this.EnabledChange(false);
                 CoreObject.GetUserList();
             }
             catch (Exception ex)
             {
-                MessageWindow mw = new MessageWindow("読み込みに失敗しました");
-                mw.Show();
+                this.Invoke(new MethodInvoker(delegate
+                {
+                    MessageWindow mw = new MessageWindow("読み込みに失敗しました");
+                    mw.Show();
+                }));
                 Utility.PrintLog("log.log", ex.Message);
             }
             finally
             {
-                this.TabClose.Enabled = true;
+                this.EnabledChange(true);
             }
 
         }

@@ -253,7 +253,11 @@ namespace TweetData
         {
             try
             {
-                UserCollect = TwitterList.GetSubscribers(Token, this.Option[1].ToString(), this.Option[0].ToString());
+                //初回だけ最初のページを取得し、2回目以降は下で前のページの次を取得する
+                if (Next_Cursor == -1)
+                {
+                    UserCollect = TwitterList.GetSubscribers(Token, this.Option[1].ToString(), this.Option[0].ToString());
+                }
             }
             catch (Exception ex)
             {

@@ -60,6 +60,7 @@ namespace TweetData {
                     DoSucceeded = false;
                 }
             }
+            rb.Dispose();
             return DoSucceeded;
         }
 
@@ -146,6 +147,8 @@ namespace TweetData {
 
             FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
             BinaryFormatter bFormatter = new BinaryFormatter();
+            bFormatter.Binder = new AllowedTypesBinder(typeof(ntSetting), typeof(System.Drawing.Font), typeof(System.Drawing.FontStyle),
+                typeof(System.Drawing.GraphicsUnit), typeof(System.Drawing.Color), typeof(System.Drawing.Size), typeof(System.Drawing.Point));
             ntSetting ns = null;
 
             try {
@@ -176,6 +179,8 @@ namespace TweetData {
 
             FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
             BinaryFormatter bFormatter = new BinaryFormatter();
+            bFormatter.Binder = new AllowedTypesBinder(typeof(TabSettingCollection), typeof(System.Collections.ArrayList), typeof(TabSettingClass),
+                typeof(System.Drawing.Font), typeof(System.Drawing.FontStyle), typeof(System.Drawing.GraphicsUnit), typeof(System.Drawing.Color));
             TabSettingCollection tsc = new TabSettingCollection();
 
             try {

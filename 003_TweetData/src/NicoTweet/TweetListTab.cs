@@ -367,7 +367,7 @@ namespace NicoTweet
 				if(!((TweetList)this.ParentForm).IconList.Images.Keys.Contains(icon))
 				{
 					try{
-						((TweetList)this.ParentForm).IconList.Images.Add(icon,Image.FromFile(icon));
+						((TweetList)this.ParentForm).IconList.Images.Add(icon,Image.FromStream(new MemoryStream(File.ReadAllBytes(icon))));
 					}catch(FileNotFoundException fe){
 						Utility.PrintLog("log.log",fe.Message);
 					}catch(Exception ex){
@@ -421,7 +421,7 @@ namespace NicoTweet
 				if(!((TweetList)this.ParentForm).IconList.Images.Keys.Contains(icon))
 				{
 					try{
-						((TweetList)this.ParentForm).IconList.Images.Add(icon,Image.FromFile(icon));
+						((TweetList)this.ParentForm).IconList.Images.Add(icon,Image.FromStream(new MemoryStream(File.ReadAllBytes(icon))));
 					}catch (FileNotFoundException fe){
 						Utility.PrintLog("log.log",fe.Message);
 					}catch(Exception ex){
@@ -476,7 +476,7 @@ namespace NicoTweet
 				if(!((TweetList)this.ParentForm).IconList.Images.Keys.Contains(icon))
 				{
 					try{
-						((TweetList)this.ParentForm).IconList.Images.Add(icon,Image.FromFile(icon));
+						((TweetList)this.ParentForm).IconList.Images.Add(icon,Image.FromStream(new MemoryStream(File.ReadAllBytes(icon))));
 					}catch(FileNotFoundException fe){
 						Utility.PrintLog("log.log",fe.Message);
 					}catch(Exception ex){
@@ -510,7 +510,7 @@ namespace NicoTweet
 				thrTimeLine.Start();
 			}catch(Exception ex){
 				Utility.PrintLog("log.log",ex.Message);
-			}finally{
+				//始まったときは取得の終わりにGetTimeLineが戻す
 				TabClose.Enabled = true;
 			}
 			
@@ -534,7 +534,7 @@ namespace NicoTweet
 				MessageWindow mw = new MessageWindow("ツイッターのAPI使用残高がありません");
 				mw.Show();
 				Utility.PrintLog("log.log",ex.Message);
-			}finally{
+				//始まったときは取得の終わりにGetTimeLineが戻す
 				TabClose.Enabled = true;
 			}
 		}
@@ -607,9 +607,16 @@ namespace NicoTweet
 			if(ch.ShowDialog() == DialogResult.OK)
 			{
 				try{
-					ts.Retweet(this.CoreObject.Token);
-					MessageWindow mw2 = new MessageWindow("あなたのフォロワーにリツイートしました");
-					mw2.Show();
+					if(ts.Retweet(this.CoreObject.Token).Result == RequestResult.Success)
+					{
+						MessageWindow mw2 = new MessageWindow("あなたのフォロワーにリツイートしました");
+						mw2.Show();
+					}
+					else
+					{
+						MessageWindow mw2 = new MessageWindow("リツイートに失敗しました");
+						mw2.Show();
+					}
 				}catch(Exception ex){
 					Utility.PrintLog("log.log",ex.Message);
 				}
@@ -723,11 +730,12 @@ namespace NicoTweet
 			thr.Start();
 		}
 		
+		//別スレッドで動くので、画面はInvokeを通して触る
 		void MoreUpdate()
 		{
 			if(((TweetList)this.ParentForm).ProgramSettings.FrontVisibleEnabled)
 			{
-				((MainForm)((TweetList)this.ParentForm).MainTweetPanel).BringToFront();
+				this.Invoke(new MethodInvoker(((MainForm)((TweetList)this.ParentForm).MainTweetPanel).BringToFront));
 			}
 			if(CoreObject.Type == TabTypes.DirectMessage || CoreObject.Type == TabTypes.SentDirectMessage)
 			{
@@ -735,12 +743,12 @@ namespace NicoTweet
 			}
 			CoreObject.PageCount = this.Pages;
 			try{
-				TabClose.Enabled = false;
+				EnabledChange(false);
 				this.CoreObject.GetTimeLine();
 			}catch(Exception ex){
 				Utility.PrintLog("log.log",ex.Message);
 			}finally{
-				TabClose.Enabled = true;
+				EnabledChange(true);
 			}
 		}
 		

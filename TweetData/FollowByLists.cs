@@ -64,20 +64,20 @@ namespace TweetData
             if (Lists.SelectedItems.Count == 0)
                 return;
 
-            // Splitting "news / alice" gives ["news", "alice"], so hoge[1] is the owner's screen
+            // Splitting "news / alice" gives ["news", "alice"], so names[1] is the owner's screen
             // name.
-            String[] hoge = Regex.Split(Lists.SelectedItems[0].SubItems[1].Text, " / ");
+            String[] names = Regex.Split(Lists.SelectedItems[0].SubItems[1].Text, " / ");
 
-            String hoge2 = Lists.SelectedItems[0].SubItems[3].Text;
+            String listId = Lists.SelectedItems[0].SubItems[3].Text;
 
             // The list is looked up by owner screen name and hidden id. On any result other than
             // Success the click does nothing.
-            TwitterResponse<TwitterList> reslt = TwitterList.GetList(this.CoreObject.Token, hoge[1], hoge2);
+            TwitterResponse<TwitterList> result = TwitterList.GetList(this.CoreObject.Token, names[1], listId);
 
-            if (reslt.Result != RequestResult.Success)
+            if (result.Result != RequestResult.Success)
                 return;
 
-            ListDetails l = new ListDetails(reslt.ResponseObject, (TweetList)this.ParentForm, CoreObject.Token);
+            ListDetails l = new ListDetails(result.ResponseObject, (TweetList)this.ParentForm, CoreObject.Token);
             l.ShowDialog();
         }
 
@@ -130,15 +130,15 @@ namespace TweetData
                 }
             }
 
-            System.Windows.Forms.ListViewItem temp = new ListViewItem(lviItem);
+            System.Windows.Forms.ListViewItem item = new ListViewItem(lviItem);
 
-            temp.ImageKey = iconKey;
+            item.ImageKey = iconKey;
 
-            Lists.Items.Add(temp);
+            Lists.Items.Add(item);
 
             lviItem = null;
             iconKey = null;
-            temp = null;
+            item = null;
         }
 
         private void ManyUpdateClick(object sender, EventArgs e)
@@ -183,21 +183,21 @@ namespace TweetData
             if (Lists.SelectedItems.Count == 0)
                 return;
 
-            String[] hoge = Regex.Split(Lists.SelectedItems[0].SubItems[1].Text, " / ");
+            String[] names = Regex.Split(Lists.SelectedItems[0].SubItems[1].Text, " / ");
 
-            String hoge2 = Lists.SelectedItems[0].SubItems[3].Text;
+            String listId = Lists.SelectedItems[0].SubItems[3].Text;
 
             // A row with an empty id opens no tab.
-            if (hoge2 != "")
+            if (listId != "")
             {
-                TweetTabType ttt = new TweetTabType(TabTypes.FollowingToMeList);
-                ttt.Token = this.CoreObject.Token;
+                TweetTabType listTab = new TweetTabType(TabTypes.FollowingToMeList);
+                listTab.Token = this.CoreObject.Token;
                 // The new tab reads the list id from Option[0] and the owner screen name from
                 // Option[1]. The tab title is the "slug / owner" text.
-                ttt.Option = new object[2];
-                ttt.Option[0] = hoge2;
-                ttt.Option[1] = hoge[1];
-                ((TweetList)this.ParentForm).TweetTabAdd(Lists.SelectedItems[0].SubItems[1].Text, ttt);
+                listTab.Option = new object[2];
+                listTab.Option[0] = listId;
+                listTab.Option[1] = names[1];
+                ((TweetList)this.ParentForm).TweetTabAdd(Lists.SelectedItems[0].SubItems[1].Text, listTab);
             }
         }
 
@@ -206,14 +206,14 @@ namespace TweetData
             if (Lists.SelectedItems.Count == 0)
                 return;
 
-            String[] hoge = Regex.Split(Lists.SelectedItems[0].SubItems[1].Text, " / ");
+            String[] names = Regex.Split(Lists.SelectedItems[0].SubItems[1].Text, " / ");
 
             try
             {
                 this.TabClose.Enabled = false;
                 // The list is fetched again so its owner can be opened as a non-modal UserInfo
                 // window. On a failed result nothing is shown, and exceptions are only logged.
-                TwitterResponse<TwitterList> tl = TwitterList.GetList(CoreObject.Token, hoge[1], Lists.SelectedItems[0].SubItems[3].Text);
+                TwitterResponse<TwitterList> tl = TwitterList.GetList(CoreObject.Token, names[1], Lists.SelectedItems[0].SubItems[3].Text);
 
                 if (tl.Result == RequestResult.Success)
                 {
@@ -237,18 +237,18 @@ namespace TweetData
             if (Lists.SelectedItems.Count == 0)
                 return;
 
-            String[] hoge = Regex.Split(Lists.SelectedItems[0].SubItems[1].Text, " / ");
+            String[] names = Regex.Split(Lists.SelectedItems[0].SubItems[1].Text, " / ");
 
-            String hoge2 = Lists.SelectedItems[0].SubItems[3].Text;
+            String listId = Lists.SelectedItems[0].SubItems[3].Text;
 
             // Does the same lookup and opens the same modal ListDetails dialog as
             // DetailButtonClick.
-            TwitterResponse<TwitterList> reslt = TwitterList.GetList(this.CoreObject.Token, hoge[1], hoge2);
+            TwitterResponse<TwitterList> result = TwitterList.GetList(this.CoreObject.Token, names[1], listId);
 
-            if (reslt.Result != RequestResult.Success)
+            if (result.Result != RequestResult.Success)
                 return;
 
-            ListDetails l = new ListDetails(reslt.ResponseObject, (TweetList)this.ParentForm, CoreObject.Token);
+            ListDetails l = new ListDetails(result.ResponseObject, (TweetList)this.ParentForm, CoreObject.Token);
             l.ShowDialog();
         }
 

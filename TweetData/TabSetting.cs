@@ -112,20 +112,20 @@ namespace TweetData
 
         public void Remove(String tabName)
         {
-            int hoge = 0;
+            int index = 0;
             // tsc starts as a new instance that is not in the list. If no TabName matches,
             // nothing is removed.
             TabSettingClass tsc = new TabSettingClass();
-            for (; hoge < List.Count; hoge++)
+            for (; index < List.Count; index++)
             {
-                if (((TabSettingClass)List[hoge]).TabName == tabName)
+                if (((TabSettingClass)List[index]).TabName == tabName)
                 {
-                    tsc = (TabSettingClass)List[hoge];
+                    tsc = (TabSettingClass)List[index];
                     break;
                 }
             }
 
-            if (hoge < List.Count)
+            if (index < List.Count)
             {
                 List.Remove(tsc);
             }
@@ -137,18 +137,18 @@ namespace TweetData
         /// </summary>
         public int Search(String name)
         {
-            Int32 hoge = -1;
-            Int32 fuga = 0;
-            foreach (TabSettingClass foo in List)
+            Int32 found = -1;
+            Int32 index = 0;
+            foreach (TabSettingClass setting in List)
             {
-                if (foo.TabName == name)
+                if (setting.TabName == name)
                 {
-                    hoge = fuga;
+                    found = index;
                     break;
                 }
-                fuga++;
+                index++;
             }
-            return hoge;
+            return found;
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace NicoTweet
         public OAuthTokens accessToken;
         public System.Windows.Forms.Panel panel1;
         //レーンが分け合う高さ
-        public int CaptchaSize;
+        public int PanelHeight;
         //レーンごとに流れているツイートのスレッド
         public Thread[] Worker;
 
@@ -25,7 +25,7 @@ namespace NicoTweet
             InitializeComponent();
             this.parentForm = owner;
             this.accessToken = token;
-            this.CaptchaSize = owner.ProgramSettings.PanelSize.Height;
+            this.PanelHeight = owner.ProgramSettings.PanelSize.Height;
             this.Worker = new Thread[(int)owner.ProgramSettings.OnceVisibleTweetNum];
         }
 
@@ -64,7 +64,7 @@ namespace NicoTweet
                 return;
             }
             Panel pl = new Panel();
-            pl.Location = new Point(this.panel1.Width, lane * this.CaptchaSize / this.Worker.Length);
+            pl.Location = new Point(this.panel1.Width, lane * this.PanelHeight / this.Worker.Length);
             TweetObject to = new TweetObject(text, pl, name, iconPath, status, this, tsc, this.parentForm.ProgramSettings.ThrowSpeedNum);
             try
             {

@@ -875,33 +875,33 @@ namespace NicoTweet
             var tp = new TabPage();
             tp.Text = tabName;
             tp.Name = tabName;
-            var clone2 = new TweetListTab();
+            var tweetTab = new TweetListTab();
             // CoreObjectからListTabへの追随を作成する
-            type.ParentTab = clone2;
+            type.ParentTab = tweetTab;
             // The link runs both ways: the tab type reaches its view through ParentTab and the
             // view reaches the type through CoreObject. This lets the fetch on the background
             // thread fill this view.
-            clone2.CoreObject = type;
-            clone2.CoreObject.TabName = tabName;
+            tweetTab.CoreObject = type;
+            tweetTab.CoreObject.TabName = tabName;
 
-            tp.Controls.Add(clone2);
+            tp.Controls.Add(tweetTab);
             tabControl1.Controls.Add(tp);
-            clone2.Dock = DockStyle.Fill;
+            tweetTab.Dock = DockStyle.Fill;
 
             // All tabs share IconList, so an icon added while filling one tab is also available to
             // the others.
-            clone2.TimeLine.LargeImageList = IconList;
-            clone2.TimeLine.SmallImageList = IconList;
+            tweetTab.TimeLine.LargeImageList = IconList;
+            tweetTab.TimeLine.SmallImageList = IconList;
 
             // Both kinds of direct-message tab get the DM context menu; every other tab type gets
             // the tweet menu.
             if (type.Type == TabTypes.DirectMessage || type.Type == TabTypes.SentDirectMessage)
             {
-                clone2.TimeLine.ContextMenuStrip = clone2.DirectMessageMenu;
+                tweetTab.TimeLine.ContextMenuStrip = tweetTab.DirectMessageMenu;
             }
             else
             {
-                clone2.TimeLine.ContextMenuStrip = clone2.TweetMenu;
+                tweetTab.TimeLine.ContextMenuStrip = tweetTab.TweetMenu;
             }
 
             TabSettingClass settings;
@@ -912,7 +912,7 @@ namespace NicoTweet
                 // with exactly this tab name; Search returns -1 otherwise. The saved
                 // TweetForeColor is applied as pictureBox1's background.
                 settings = TabSettings.Get(TabSettings.Search(tabName));
-                clone2.pictureBox1.BackColor = settings.TweetForeColor;
+                tweetTab.pictureBox1.BackColor = settings.TweetForeColor;
             }
             else
             {
@@ -920,27 +920,27 @@ namespace NicoTweet
                 // object is not added to TabSettings here.
                 settings = new TabSettingClass(ProgramSettings.DefaultFont, ProgramSettings.DefaultForeColor, Color.Transparent, true, ProgramSettings.AutoTweetCheckEnabled, tabName);
             }
-            clone2.TweetSettings = settings;
+            tweetTab.TweetSettings = settings;
             // The polling timer follows the global auto-check option, not the per-tab settings
             // object.
             if (ProgramSettings.AutoTweetCheckEnabled)
             {
-                clone2.UpdateTimer.Enabled = true;
+                tweetTab.UpdateTimer.Enabled = true;
             }
             else
             {
-                clone2.UpdateTimer.Enabled = false;
+                tweetTab.UpdateTimer.Enabled = false;
             }
 
             // The option is in minutes and is converted to milliseconds: 1.5 becomes 90000 ms and
             // 5 becomes 300000 ms.
-            clone2.UpdateTimer.Interval = (int) (ProgramSettings.AutoTweetCheckInterval*60000);
+            tweetTab.UpdateTimer.Interval = (int) (ProgramSettings.AutoTweetCheckInterval*60000);
             //画面描画
             tabControl1.Refresh();
             //追加したタブを表示します
             tabControl1.SelectTab(tabControl1.TabPages.Count - 1);
             // データの取得
-            var thread = new System.Threading.Thread(clone2.CoreObject.GetTimeLine);
+            var thread = new System.Threading.Thread(tweetTab.CoreObject.GetTimeLine);
             // The timeline is fetched on a new thread. The tab is already added and selected
             // before any data arrives.
             thread.Start();
@@ -959,30 +959,30 @@ namespace NicoTweet
             tp.Name = tabName;
             // Same two-way link as in TweetTabAdd, here between a UserListTab view and its
             // user-list type.
-            var tmp = new UserListTab();
+            var userTab = new UserListTab();
             // CoreObjectからListTabへの追随を作成する
-            type.ParentTab = tmp;
-            tmp.CoreObject = type;
-            tmp.CoreObject.TabName = tabName;
+            type.ParentTab = userTab;
+            userTab.CoreObject = type;
+            userTab.CoreObject.TabName = tabName;
 
-            tp.Controls.Add(tmp);
+            tp.Controls.Add(userTab);
             tabControl1.Controls.Add(tp);
-            tmp.Dock = DockStyle.Fill;
+            userTab.Dock = DockStyle.Fill;
             // User tabs draw their avatars from the same shared IconList.
-            tmp.Users.LargeImageList = IconList;
-            tmp.Users.SmallImageList = IconList;
+            userTab.Users.LargeImageList = IconList;
+            userTab.Users.SmallImageList = IconList;
             //画面描画
             tabControl1.Refresh();
             //追加したタブを表示します
             tabControl1.SelectTab(tabControl1.TabPages.Count - 1);
             // データの取得
-            var thread = new System.Threading.Thread(tmp.CoreObject.GetUserList);
+            var thread = new System.Threading.Thread(userTab.CoreObject.GetUserList);
             // The close button is disabled while the fetch thread starts and re-enabled in
             // finally. Thread.Start returns as soon as the thread is launched, so the button comes
             // back right away, and a start failure is logged instead of thrown.
             try
             {
-                tmp.TabClose.Enabled = false;
+                userTab.TabClose.Enabled = false;
                 thread.Start();
             }
             catch (Exception exception)
@@ -991,7 +991,7 @@ namespace NicoTweet
             }
             finally
             {
-                tmp.TabClose.Enabled = true;
+                userTab.TabClose.Enabled = true;
             }
         }
 
@@ -1008,17 +1008,17 @@ namespace NicoTweet
 
             // List tabs use a FollowByLists view, wired to its type the same way as the other tab
             // kinds.
-            FollowByLists tmp = new FollowByLists();
+            FollowByLists listsTab = new FollowByLists();
             // CoreObjectからListTabへの追随を作成する
-            type.ParentTab = tmp;
-            tmp.CoreObject = type;
-            tmp.CoreObject.TabName = tabName;
+            type.ParentTab = listsTab;
+            listsTab.CoreObject = type;
+            listsTab.CoreObject.TabName = tabName;
 
-            tp.Controls.Add(tmp);
+            tp.Controls.Add(listsTab);
             tabControl1.Controls.Add(tp);
-            tmp.Dock = DockStyle.Fill;
-            tmp.Lists.LargeImageList = IconList;
-            tmp.Lists.SmallImageList = IconList;
+            listsTab.Dock = DockStyle.Fill;
+            listsTab.Lists.LargeImageList = IconList;
+            listsTab.Lists.SmallImageList = IconList;
             //画面描画
             tabControl1.Refresh();
             //追加したタブを表示します
@@ -1026,7 +1026,7 @@ namespace NicoTweet
 
             // Lists are fetched on a separate thread, and this method has no error handling around
             // the start.
-            var thread = new System.Threading.Thread(tmp.CoreObject.GetLists);
+            var thread = new System.Threading.Thread(listsTab.CoreObject.GetLists);
             thread.Start();
         }
 
@@ -1071,7 +1071,7 @@ namespace NicoTweet
             // Both settings files are written before anything is disposed, so options and tab
             // settings changed in this session are kept.
             Utility.SaveToBinaryFile(ProgramSettings, SettingFilePath);
-            Utility.SaveTabSettings(TabSettings as object, TabSettingFilePath);
+            Utility.SaveTabSettings(TabSettings, TabSettingFilePath);
             // メインパネル画面を閉じる
             if (MainTweetPanel != null)
             {
@@ -1167,15 +1167,15 @@ namespace NicoTweet
             if (ホームタイムラインToolStripMenuItem.Checked)
             {
                 ホームタイムラインToolStripMenuItem.Checked = false;
-                foreach (TabPage var in tabControl1.TabPages)
+                foreach (TabPage page in tabControl1.TabPages)
                 {
                     // The timer is stopped before removal, so the removed view does not keep
                     // polling after it is disposed.
-                    if (var.Name == "ホームタイムライン")
+                    if (page.Name == "ホームタイムライン")
                     {
-                        ((TweetListTab) var.Controls[0]).UpdateTimer.Enabled = false;
-                        tabControl1.TabPages.Remove(var);
-                        var.Dispose();
+                        ((TweetListTab) page.Controls[0]).UpdateTimer.Enabled = false;
+                        tabControl1.TabPages.Remove(page);
+                        page.Dispose();
                     }
                 }
             }
@@ -1193,14 +1193,14 @@ namespace NicoTweet
             if (メッセージToolStripMenuItem.Checked)
             {
                 メッセージToolStripMenuItem.Checked = false;
-                foreach (TabPage var in tabControl1.TabPages)
+                foreach (TabPage page in tabControl1.TabPages)
                 {
                     // Must match the name TweetListShown gives the mention tab.
-                    if (var.Name == "@メッセージ")
+                    if (page.Name == "@メッセージ")
                     {
-                        ((TweetListTab) var.Controls[0]).UpdateTimer.Enabled = false;
-                        tabControl1.TabPages.Remove(var);
-                        var.Dispose();
+                        ((TweetListTab) page.Controls[0]).UpdateTimer.Enabled = false;
+                        tabControl1.TabPages.Remove(page);
+                        page.Dispose();
                     }
                 }
             }
@@ -1218,14 +1218,14 @@ namespace NicoTweet
             if (ダイレクトメッセージToolStripMenuItem.Checked)
             {
                 ダイレクトメッセージToolStripMenuItem.Checked = false;
-                foreach (TabPage var in tabControl1.TabPages)
+                foreach (TabPage page in tabControl1.TabPages)
                 {
                     // Same toggle pattern, keyed by the received-DM tab name.
-                    if (var.Name == "受信したダイレクトメッセージ")
+                    if (page.Name == "受信したダイレクトメッセージ")
                     {
-                        ((TweetListTab) var.Controls[0]).UpdateTimer.Enabled = false;
-                        tabControl1.TabPages.Remove(var);
-                        var.Dispose();
+                        ((TweetListTab) page.Controls[0]).UpdateTimer.Enabled = false;
+                        tabControl1.TabPages.Remove(page);
+                        page.Dispose();
                     }
                 }
             }
@@ -1243,15 +1243,15 @@ namespace NicoTweet
             if (お気に入りToolStripMenuItem.Checked)
             {
                 お気に入りToolStripMenuItem.Checked = false;
-                foreach (TabPage var in tabControl1.TabPages)
+                foreach (TabPage page in tabControl1.TabPages)
                 {
                     // Same toggle pattern for the favourites tab. This item starts unchecked
                     // because no favourites tab exists at start.
-                    if (var.Name == "お気に入り")
+                    if (page.Name == "お気に入り")
                     {
-                        ((TweetListTab) var.Controls[0]).UpdateTimer.Enabled = false;
-                        tabControl1.TabPages.Remove(var);
-                        var.Dispose();
+                        ((TweetListTab) page.Controls[0]).UpdateTimer.Enabled = false;
+                        tabControl1.TabPages.Remove(page);
+                        page.Dispose();
                     }
                 }
             }
@@ -1355,12 +1355,12 @@ namespace NicoTweet
                 }
                 else
                 {
-                    foreach (TwitterList var in list.ResponseObject)
+                    foreach (TwitterList twitterList in list.ResponseObject)
                     {
-                        ToolStripMenuItem newListItem = GetNewToolStripMenuItem(var.Name, true);
+                        ToolStripMenuItem newListItem = GetNewToolStripMenuItem(twitterList.Name, true);
                         // Each menu item shows the list owner's icon, loaded from the file path
                         // that Utility.GetUserIcon returns.
-                        newListItem.Image = Image.FromFile(Utility.GetUserIcon(var.User.ProfileImageLocation));
+                        newListItem.Image = Image.FromFile(Utility.GetUserIcon(twitterList.User.ProfileImageLocation));
                         リストToolStripMenuItem.DropDownItems.Add(newListItem);
                     }
                 }
@@ -1376,10 +1376,10 @@ namespace NicoTweet
                 }
                 else
                 {
-                    foreach (TwitterList var in memberships.ResponseObject)
+                    foreach (TwitterList twitterList in memberships.ResponseObject)
                     {
-                        ToolStripMenuItem newMembershipsItem = GetNewToolStripMenuItem(var.Name + " / " + var.User.ScreenName, false);
-                        newMembershipsItem.Image = Image.FromFile(Utility.GetUserIcon(var.User.ProfileImageLocation));
+                        ToolStripMenuItem newMembershipsItem = GetNewToolStripMenuItem(twitterList.Name + " / " + twitterList.User.ScreenName, false);
+                        newMembershipsItem.Image = Image.FromFile(Utility.GetUserIcon(twitterList.User.ProfileImageLocation));
                         あなたが登録されているリストToolStripMenuItem.DropDownItems.Add(newMembershipsItem);
                     }
                 }
@@ -1394,10 +1394,10 @@ namespace NicoTweet
                 }
                 else
                 {
-                    foreach (TwitterList var in subscriptions.ResponseObject)
+                    foreach (TwitterList twitterList in subscriptions.ResponseObject)
                     {
-                        ToolStripMenuItem newSubscriptionsItem = GetNewToolStripMenuItem(var.Name + " / " + var.User.ScreenName, false);
-                        newSubscriptionsItem.Image = Image.FromFile(Utility.GetUserIcon(var.User.ProfileImageLocation));
+                        ToolStripMenuItem newSubscriptionsItem = GetNewToolStripMenuItem(twitterList.Name + " / " + twitterList.User.ScreenName, false);
+                        newSubscriptionsItem.Image = Image.FromFile(Utility.GetUserIcon(twitterList.User.ProfileImageLocation));
                         リストToolStripMenuItem.DropDownItems.Add(newSubscriptionsItem);
                     }
                 }
@@ -1423,11 +1423,11 @@ namespace NicoTweet
             long listId = -1;
             // あなたが購読しているリスト情報の取得
             TwitterResponse<TwitterListCollection> list = TwitterList.GetLists(accessToken, GetUserName());
-            foreach (TwitterList var in list.ResponseObject)
+            foreach (TwitterList twitterList in list.ResponseObject)
             {
-                if (var.Name == ListName)
+                if (twitterList.Name == ListName)
                 {
-                    listId = var.Id;
+                    listId = twitterList.Id;
                     break;
                 }
             }
@@ -1449,18 +1449,18 @@ namespace NicoTweet
         {
             // あなたが購読しているリスト情報の取得
             TwitterResponse<TwitterListCollection> list = TwitterList.GetMemberships(accessToken, GetUserName());
-            foreach (TwitterList var in TwitterList.GetSubscriptions(accessToken, GetUserName()).ResponseObject) list.ResponseObject.Add(var);
+            foreach (TwitterList twitterList in TwitterList.GetSubscriptions(accessToken, GetUserName()).ResponseObject) list.ResponseObject.Add(twitterList);
             string listId = "";
             // "news / someone" splits into ["news", "someone"]. Only the list part is compared, so
             // two memberships with the same list name from different owners resolve to the first
             // one returned.
             string[] names = Regex.Split(ListName, " / ");
 
-            foreach (TwitterList var in list.ResponseObject)
+            foreach (TwitterList twitterList in list.ResponseObject)
             {
-                if (var.Name == names[0])
+                if (twitterList.Name == names[0])
                 {
-                    listId = var.Id.ToString();
+                    listId = twitterList.Id.ToString();
                     break;
                 }
             }
@@ -1538,7 +1538,7 @@ namespace NicoTweet
                 MainTweetPanel.panel1.Location = new Point(0, 0);
                 MainTweetPanel.panel1.Size = MainTweetPanel.Size;
                 MainTweetPanel.panel1.Dock = DockStyle.Fill;
-                MainTweetPanel.CaptchaSize = ProgramSettings.PanelSize.Height;
+                MainTweetPanel.PanelHeight = ProgramSettings.PanelSize.Height;
             }
             // Runs after either dialog result: MainForm is cleared, its Worker array is resized to
             // OnceVisibleTweetNum slots (20 gives 20 threads' worth of slots), and the settings
@@ -1559,13 +1559,13 @@ namespace NicoTweet
         {
             // An exact type match, so only TweetListTab pages are touched. Each page is expected
             // to hold its view as Controls[0].
-            foreach (TabPage var in tabControl1.TabPages)
+            foreach (TabPage page in tabControl1.TabPages)
             {
                 // タブの種別がListTabであるかどうか確認する
-                if (var.Controls[0].GetType() == typeof (TweetListTab))
+                if (page.Controls[0].GetType() == typeof (TweetListTab))
                 {
-                    ((TweetListTab) var.Controls[0]).UpdateTimer.Enabled = ProgramSettings.AutoTweetCheckEnabled;
-                    ((TweetListTab) var.Controls[0]).UpdateTimer.Interval = (int) (ProgramSettings.AutoTweetCheckInterval*60000);
+                    ((TweetListTab) page.Controls[0]).UpdateTimer.Enabled = ProgramSettings.AutoTweetCheckEnabled;
+                    ((TweetListTab) page.Controls[0]).UpdateTimer.Interval = (int) (ProgramSettings.AutoTweetCheckInterval*60000);
                 }
             }
         }
@@ -1591,10 +1591,10 @@ namespace NicoTweet
             }
             var filename = Path.GetFileName(path);
 
-            TwitterUtils publicvariable = new TwitterUtils();
+            TwitterUtils utils = new TwitterUtils();
             
             // Returns whatever URL string the helper produces for the uploaded picture.
-            string photourl = publicvariable.PostPictureToTwitpic(fileBytesV, path, tweetComment, ConsumerKey, ConsumerSecretKey, AccessTokens, AccessTokenSecret, TwitpicKey, contenttype);
+            string photourl = utils.PostPictureToTwitpic(fileBytesV, path, tweetComment, ConsumerKey, ConsumerSecretKey, AccessTokens, AccessTokenSecret, TwitpicKey, contenttype);
 
             return photourl;
 
@@ -1611,13 +1611,13 @@ namespace NicoTweet
             if (送信したダイレクトメッセージToolStripMenuItem.Checked)
             {
                 送信したダイレクトメッセージToolStripMenuItem.Checked = false;
-                foreach (TabPage var in tabControl1.TabPages)
+                foreach (TabPage page in tabControl1.TabPages)
                 {
-                    if (var.Name == "送信したダイレクトメッセージ")
+                    if (page.Name == "送信したダイレクトメッセージ")
                     {
-                        ((TweetListTab) var.Controls[0]).UpdateTimer.Enabled = false;
-                        tabControl1.TabPages.Remove(var);
-                        var.Dispose();
+                        ((TweetListTab) page.Controls[0]).UpdateTimer.Enabled = false;
+                        tabControl1.TabPages.Remove(page);
+                        page.Dispose();
                     }
                 }
             }
@@ -1763,8 +1763,8 @@ namespace NicoTweet
                 // The string overload looks the user up by screen name. Any exception, including a
                 // user that does not exist, is logged and shown as one message.
                 var searchedUser = TwitterUser.Show(accessToken, uId);
-                var samireUser = new UserInfo(searchedUser.ResponseObject, accessToken, this);
-                samireUser.Show();
+                var userInfo = new UserInfo(searchedUser.ResponseObject, accessToken, this);
+                userInfo.Show();
             }
             catch (Exception exception)
             {

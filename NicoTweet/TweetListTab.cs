@@ -382,7 +382,7 @@ namespace NicoTweet
 					if(((TweetList)this.ParentForm).MainTweetPanel ==null)
 					{
 						((TweetList)this.ParentForm).MainTweetPanel 
-							= new MainForm(((TweetList)this.ParentForm),((TweetTabType)CoreObject).Token);
+							= new MainForm(((TweetList)this.ParentForm),CoreObject.Token);
 					}
 					if(this.CoreObject.Type == TabTypes.Mention && 
 					   ((TweetList)this.ParentForm).ProgramSettings.MessageWindowEnabled)
@@ -501,7 +501,7 @@ namespace NicoTweet
 			}
 			if(((TweetList)this.ParentForm).ProgramSettings.FrontVisibleEnabled)
 			{
-				((MainForm)((TweetList)this.ParentForm).MainTweetPanel).BringToFront();
+				((TweetList)this.ParentForm).MainTweetPanel.BringToFront();
 			}
 			Thread thrTimeLine = new Thread(CoreObject.GetTimeLine);
 			((TweetList)this.ParentForm).GetUserStatus();
@@ -520,7 +520,7 @@ namespace NicoTweet
 		{
 			if(((TweetList)this.ParentForm).ProgramSettings.FrontVisibleEnabled)
 			{
-				((MainForm)((TweetList)this.ParentForm).MainTweetPanel).BringToFront();
+				((TweetList)this.ParentForm).MainTweetPanel.BringToFront();
 			}
 			if(this.TimeLine.Items.Count > 1000)
 			{
@@ -735,7 +735,7 @@ namespace NicoTweet
 		{
 			if(((TweetList)this.ParentForm).ProgramSettings.FrontVisibleEnabled)
 			{
-				this.Invoke(new MethodInvoker(((MainForm)((TweetList)this.ParentForm).MainTweetPanel).BringToFront));
+				this.Invoke(new MethodInvoker(((TweetList)this.ParentForm).MainTweetPanel.BringToFront));
 			}
 			if(CoreObject.Type == TabTypes.DirectMessage || CoreObject.Type == TabTypes.SentDirectMessage)
 			{

@@ -64,12 +64,12 @@ namespace TweetData
             }
             
             //表示内容作成
-			String[] View = new String[4];
+			String[] row = new String[4];
 			String path = Utility.GetUserIcon(user.ProfileImageLocation);
-			View[0] = "";
-			View[1] = user.ScreenName + "/" + user.Name;
-			View[2] = user.Description;
-			View[3] = user.Id.ToString();
+			row[0] = "";
+			row[1] = user.ScreenName + "/" + user.Name;
+			row[2] = user.Description;
+			row[3] = user.Id.ToString();
 
             if (!((TweetList)this.ParentForm).IconList.Images.Keys.Contains(path))
             {
@@ -90,7 +90,7 @@ namespace TweetData
 
 
 			//リスト項目に追加
-            	ListViewItem item = new ListViewItem(View);
+            	ListViewItem item = new ListViewItem(row);
             	item.ImageKey=path;
             	item.Checked = GetFollowState(user);
             	//新規だった場合
@@ -105,11 +105,11 @@ namespace TweetData
            		}
         }
         #region FollowStatus
-        private bool GetFollowState(TwitterUser Users)
+        private bool GetFollowState(TwitterUser user)
         {
             //ユーザーのRelationshipを取得
             TwitterResponse<TwitterRelationship> relation =
-                TwitterFriendship.Show(CoreObject.Token, Users.Id);
+                TwitterFriendship.Show(CoreObject.Token, user.Id);
             TwitterRelationship relationship = relation.ResponseObject.Relationship;
             if (relationship.Target.Id == relationship.Source.Id)
             {

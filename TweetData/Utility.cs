@@ -46,9 +46,9 @@ namespace TweetData {
 
             bool DoSucceeded = false;
 
-            string stro = "@" + UserData.ScreenName + " ";
+            string replyText = "@" + UserData.ScreenName + " ";
 
-            ReplyBox rb = new ReplyBox(stro, GetUserIcon(status.User.ProfileImageLocation), status.Text);
+            ReplyBox rb = new ReplyBox(replyText, GetUserIcon(status.User.ProfileImageLocation), status.Text);
 
             if (rb.ShowDialog() == DialogResult.OK) {
 
@@ -245,10 +245,8 @@ namespace TweetData {
         /// <returns>計算した結果</returns>
         public static string GetHash(string address){
             
-            string str = address;
             // md5ハッシュ文字列生成
-            string result = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(str, "md5").ToLower();
-            return result;
+            return System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(address, "md5").ToLower();
         }
 
 
@@ -306,19 +304,19 @@ namespace TweetData {
         /// <param name="myUserName">人を避けるのい必要なやつ</param>
         /// <returns></returns>
         public static string GetReplyTweetUsers(string sourceText, string myUserName) {
-            string sss = "";
+            string users = "";
             MatchCollection mc = Regex.Matches(sourceText, "@([0-9]|[a-z]|[A-Z]|_|-|:)* ");
 
             for (int i = 0; i < mc.Count; i++) {
 
                 if (myUserName != mc[i].Value) {
-                    if (!Regex.IsMatch(sss, mc[i].Value)) {
-                        sss += mc[i].Value;
+                    if (!Regex.IsMatch(users, mc[i].Value)) {
+                        users += mc[i].Value;
                     }
                 }
             }
 
-            return sss;
+            return users;
         }
     }
 }

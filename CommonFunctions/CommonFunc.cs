@@ -8,16 +8,16 @@ namespace CommonFunctions
 {
 	public class CommonFunc
 	{
-		//ファイル형식으로 객체를 저장함.
+		//オブジェクトをファイルに保存する
 		public static bool SaveToBinaryFile(object obj,string paths){
 			//メモリに直列化し、成功したときだけファイルを書き換える
 			MemoryStream fs = new MemoryStream();
-			//バイ나리形式으로 서식化하는 BinaryFormatter를 작성함
+			//バイナリ形式で直列化するBinaryFormatterを作る
 			BinaryFormatter bf = new BinaryFormatter();
 			bool b = false;
 			try	
 			{
-				//直列化함(서식화)
+				//直列化する
 				bf.Serialize(fs,obj);
 				b=true;
 			}
@@ -35,36 +35,36 @@ namespace CommonFunctions
 			return b;
 		}
 
-		//ファイル形式으로부터 객체를 로드함 (typesに挙げた型だけを読み込む)
+		//ファイルからオブジェクトを読み込む (typesに挙げた型だけを読み込む)
 		public static object LoadFromBinaryFile(string path,params Type[] types){
-			//존재하는지확인
+			//存在するか確かめる
 			if(File.Exists(path)==false){
 				return null;
 			}
-			//ファイルスト리ーム를 작성함
+			//ファイルストリームを作る
 			FileStream fs = new FileStream(path,FileMode.Open,FileAccess.Read);
-			//バイ나리形式으로 서식化하는 BinaryFormatter를 작성함
+			//バイナリ形式で直列化するBinaryFormatterを作る
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new AllowedTypesBinder(types);
 			object obj = null;
 			try{
-				//逆直列化함(열어)
+				//逆直列化する
 				obj = bf.Deserialize(fs);
 			}
 			catch(Exception ex){
 				Printlog("log.log",ex.Message);
 			}
 			finally{
-				//닫음		
+				//閉じる		
 				fs.Close();
 			}
 			return obj;					
 		}
-		//ログ출력
+		//ログ出力
 		public static void Printlog(string logfile,string msg){
 			try{
 				StreamWriter writer = new StreamWriter(logfile, true, System.Text.Encoding.GetEncoding("Shift_JIS"));
-				writer.WriteLine(msg);//메세지
+				writer.WriteLine(msg);//メッセージ
 				writer.Close();
 			}
 			catch(System.Exception ex){

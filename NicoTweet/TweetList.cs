@@ -1589,15 +1589,11 @@ namespace NicoTweet
                 fileBytesV = new byte[myFsV.Length];
                 myFsV.Read(fileBytesV, 0, (int) myFsV.Length);
             }
-            var filename = Path.GetFileName(path);
 
             TwitterUtils utils = new TwitterUtils();
             
             // Returns whatever URL string the helper produces for the uploaded picture.
-            string photourl = utils.PostPictureToTwitpic(fileBytesV, path, tweetComment, ConsumerKey, ConsumerSecretKey, AccessTokens, AccessTokenSecret, TwitpicKey, contenttype);
-
-            return photourl;
-
+            return utils.PostPictureToTwitpic(fileBytesV, path, tweetComment, ConsumerKey, ConsumerSecretKey, AccessTokens, AccessTokenSecret, TwitpicKey, contenttype);
         }
 
         /// <summary>

@@ -49,7 +49,7 @@ namespace Tests
             Assert.All(Main.MainTweetPanel.Worker, Assert.Null);
 
             Main.ProgramSettings.ThrowSpeedNum = 5;
-            TwitterStatus.Update(Bob, "@alice 流れるメンション");
+            TwitterStatus posted = TwitterStatus.Update(Bob, "@alice 流れるメンション").ResponseObject;
             Main.tabControl1.SelectTab("@メッセージ");
             Click(Tab("@メッセージ"), "UpdateButton");
             Until(() => panels.OfType<Panel>().Count() == 1);
@@ -70,9 +70,19 @@ namespace Tests
             Click(Open<UserInfo>(), "TweetsButton");
             Assert.Contains("@alice 流れるメンション", Fetched("@bob のツイート").Select(r => r[2]));
 
-            // 消す releases it at once.
-            mention.ContextMenuStrip.Items[6].PerformClick();
-            Assert.True(mention.IsDisposed);
+            // 消す releases it at once; a reply confirmed after that still answers the tweet.
+            OnDialog<ReplyBox>(box =>
+            {
+                mention.ContextMenuStrip.Items[6].PerformClick();
+                Assert.True(mention.IsDisposed);
+                Find<TextBox>(box, "ReplyText").Text = "@bob 流れた後の返信";
+                Click(box, "OKButton");
+            });
+            mention.ContextMenuStrip.Items[0].PerformClick();
+            Assert.Equal("返信しました", Message());
+            TwitterStatus reply = TwitterTimeline.UserTimeline(Alice, new UserTimelineOptions { UserId = 1 }).ResponseObject.First();
+            Assert.Equal("@bob 流れた後の返信", reply.Text);
+            Assert.Equal(posted.Id, reply.InReplyToStatusId);
             Assert.Empty(panels);
         }
 

@@ -118,6 +118,9 @@ namespace TweetData {
             ccms.Items[4].Click += new EventHandler(ShowDetails);
             ccms.Items[5].Click += new EventHandler(UserDetails);
             ccms.Items[6].Click += new EventHandler(Delete);
+            //メニューを開いている間は止めておき、閉じたら流れを戻す
+            ccms.Opened += (s, e) => this.TweetThreadStop();
+            ccms.Closed += (s, e) => this.throws = new ThrowIntervalNums(false, this.TweetLabel.Text.Length, this.ThrowSpeedNum);
             
             TweetLabel.ContextMenuStrip = ccms;
             TweetPanel.ContextMenuStrip = ccms;
@@ -284,7 +287,8 @@ namespace TweetData {
         }
 
         private void ReplyClick(object sender, EventArgs e) {
-            
+            //ダイアログの間に流れ終わって解放されても、このツイートに返信する
+            TwitterStatus status = this.status;
             if (status == null) return;
 
             string strReplaceStrings = "@" + status.User.ScreenName + " "
@@ -311,7 +315,8 @@ namespace TweetData {
         }
 
         private void ReTweetClick(object sender, EventArgs e) {
-            
+            //ダイアログの間に流れ終わって解放されても、このツイートをリツイートする
+            TwitterStatus status = this.status;
             if (status == null) return;
 
             Check check = new Check("確認", "リツイートします\r\n宜しいですか?");
@@ -319,7 +324,7 @@ namespace TweetData {
             if (check.ShowDialog() == DialogResult.OK) {
 
                 try {
-                    if (this.status.Retweet(parentForm.accessToken).Result == RequestResult.Success) {
+                    if (status.Retweet(parentForm.accessToken).Result == RequestResult.Success) {
                         MessageWindow mw = new MessageWindow("あなたのフォロワーにリツイートしました");
                         mw.Show();
                     } else {
